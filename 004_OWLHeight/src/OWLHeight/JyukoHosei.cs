@@ -1,0 +1,723 @@
+using OpenTK;
+using Utilities;
+using OWLHeight.HosoriData;
+using System;
+using System.Linq;
+using System.Collections.Generic;
+
+
+namespace OWLHeight
+{
+    //*************************************************************************
+    //
+    //                          樹梢補正クラス
+    //
+    //*************************************************************************
+    /// <summary>
+    /// 樹梢補正を行うクラス
+    /// </summary>
+    public partial class JyukoHosei
+    {
+        //---------------------------------------------------------------------
+        // 主要変数
+        //---------------------------------------------------------------------
+        /// <summary>
+        /// パラメータ
+        /// </summary>
+        public static JyukoHoseiCalculateParameter CalculateParameter = new JyukoHoseiCalculateParameter();
+
+        //---------------------------------------------------------------------
+        // 以下、樹梢補正定数
+        //---------------------------------------------------------------------
+        //
+        //  1. 単位変換用
+        //
+        /// <summary>
+        /// mmからmへの変換用
+        /// </summary>
+        private const float c_ToMMeter = 0.001f;
+        /// <summary>
+        /// mからmmへの変換用
+        /// </summary>
+        private const float c_ToMilliMeter = 1000f;
+        /// <summary>
+        /// mmからcmへの変換用
+        /// </summary>
+        private const float c_ToMMetre = 0.1f;
+        /// <summary>
+        /// cmからmmへの変換用
+        /// </summary>
+        private const float c_ToMetre = 10f;
+        /// <summary>
+        /// cmからmへの変換用
+        /// </summary>
+        private const float c_ToCentiMeter = 0.01f;
+
+        //---------------------------------------------------------------------
+        // パブリックメソッド
+        //---------------------------------------------------------------------
+        #region パブリックメソッド
+
+        /// <summary>
+        /// 樹梢補正して、樹梢補正後のHosoriを返す。
+        /// </summary>
+        /// <param name="originalHosori">元のHosori</param>
+        /// <param name="rinbunMitsudo">林分密度</param>
+        /// <param name="kyouko">胸高</param>
+        /// <param name="jissokuDataList">実測データリスト</param>
+        /// <param name="onlyInChosachi">
+        /// trueのとき、調査地内の木だけを補正する。falseですべてを補正する。
+        /// </param>
+        /// <param name="jyukoKyokusenList">樹梢推定曲線リストが返ってくる</param>
+        /// <returns>樹梢補正後のHosori</returns>
+        public static Hosori Run(Hosori originalHosori, float rinbunMitsudo, float kyouko,
+            List<JissokuData> jissokuDataList, bool onlyInChosachi,
+            out List<JyukoKyokusen> jyukoKyokusenList)
+        {
+            return ApplyJyukoHosei(originalHosori, rinbunMitsudo, kyouko, jissokuDataList, onlyInChosachi, true, out jyukoKyokusenList);
+        }
+
+        /// <summary>
+        /// 樹梢推定曲線を作らずに樹梢補正して、樹梢補正後のHosoriを返す。
+        /// 樹高は各木に設定済みの値を使う。
+        /// </summary>
+        /// <param name="originalHosori">元のHosori</param>
+        /// <param name="rinbunMitsudo">林分密度</param>
+        /// <param name="kyouko">胸高</param>
+        /// <param name="onlyInChosachi">trueのとき、調査地内の木だけを補正する。</param>
+        /// <returns>樹梢補正後のHosori</returns>
+        public static Hosori RunNoChangeJyuko(Hosori originalHosori, float rinbunMitsudo, float kyouko, bool onlyInChosachi)
+        {
+            return ApplyJyukoHosei(originalHosori, rinbunMitsudo, kyouko, null, onlyInChosachi, false, out _);
+        }
+
+        #endregion
+
+        //---------------------------------------------------------------------
+        // 樹梢推定曲線によって高さ直径曲線を修正して、
+        // 修正後のHosoriを返す。
+        // 途中で求めた奥入り代、樹高、枝下高を設定する。
+        //---------------------------------------------------------------------
+        private static Hosori ApplyJyukoHosei(Hosori originalHosori, float rinbunMitsudo, float kyouko, List<JissokuData> jissokuDataList, bool onlyInChosachi, bool useJyukoKyokusen, out List<JyukoKyokusen> jyukoKyokusenList)
+        {
+            jyukoKyokusenList = new List<JyukoKyokusen>();
+            if (originalHosori == null) { return null; }
+            Hosori hosori = originalHosori.Clone();
+            bool isInvalid = false;
+            isInvalid |= (rinbunMitsudo <= 0f);
+            isInvalid |= (kyouko <= 0f);
+            if (isInvalid) { return hosori; }
+
+            // 決定できた樹梢推定曲線が一つもなければ実行しない。
+            if (useJyukoKyokusen)
+            {
+                bool isDecided = false;
+                foreach (var jissokuData in jissokuDataList)
+                {
+                    var jyukoKyokusen = JyukoKyokusen.CreateNaslundJyukoKyokusen(jissokuData, kyouko);
+                    jyukoKyokusen.NormalizeNames();
+                    jyukoKyokusenList.Add(jyukoKyokusen);
+                    if (jyukoKyokusen.IsDecided) { isDecided = true; }
+                }
+                if (!isDecided) { return hosori; }
+            }
+            else
+            {
+                jyukoKyokusenList = null;
+            }
+
+            var result = hosori;
+            var hosoriItems = result.HosoriItems;
+            {
+                int hosoriItemCount = hosoriItems.Count;
+
+                for (int idx = 0; idx < hosoriItemCount; ++idx)
+                {
+                    if (hosoriItems[idx] == null) { continue; }
+
+                    var hosoriItem = hosoriItems[idx].Clone();
+
+                    var treeAdditionalInfo = hosoriItem.TreeAdditionalInfo;
+
+                    // 樹種名称が空欄の時は、樹梢補正できない。
+                    if (treeAdditionalInfo == null) { continue; }
+                    var jyushuName_ = treeAdditionalInfo.JyushuName;
+                    if (jyushuName_ == String.Empty) { continue; }
+
+                    // 調査地外の木は、調査地内だけを補正するときは何もしない。
+                    uint flag_ = treeAdditionalInfo.StatusFlag;
+                    bool isInChosachi = DeleteFlag.IsInChosachi(flag_);
+                    if (onlyInChosachi && !isInChosachi) { continue; }
+
+                    bool hatchOrOuterFlag = DeleteFlag.IsOuter(flag_);
+                    if (hatchOrOuterFlag) { continue; }
+
+                    // 欠損部のものも何もしない。
+                    int statusId_ = treeAdditionalInfo.StatusId;
+                    bool isKessonbu = StatusId.IsKessonbuOrKesonbu(statusId_);
+                    if (isKessonbu) { continue; }
+
+                    // 以下に樹梢補正アルゴリズムを記述する
+
+                    SortTakasaChokeis(ref hosoriItem.TakasaChokeis);
+                    float okuiriDai;
+                    CalculateOkuiriDai(hosoriItem, kyouko, out okuiriDai);
+
+                    CalculateJyuko(kyouko, okuiriDai,
+                        jyukoKyokusenList, rinbunMitsudo, ref hosoriItem);  // 樹高、枝下高の計算
+
+                    Jyukojou(okuiriDai, ref hosoriItem);
+
+                    hosoriItems[idx] = hosoriItem;
+                } // end of for idx
+
+                result.HosoriItems = hosoriItems;
+                return result;
+            }
+        }
+
+        //---------------------------------------------------------------------
+        // 奥入り代を計算します。
+        //---------------------------------------------------------------------
+        // 下枝高より下にある幹の部分の直径の減り方から奥入り代を計算する。
+        private static bool CalculateOkuiriDai(HosoriItem hosoriItem, float kyouko, out float okuiriDai)
+        {
+            var takasaChokeis = hosoriItem.TakasaChokeis;
+            float kyoukoChokei = hosoriItem.TreeAdditionalInfo.KyoukoChokei;
+            float kyoukoChokeiMilli = kyoukoChokei * c_ToMetre;
+            var ds = JyukoHosei.CalculateParameter.DecideJyukanSiki_BelowEdashita;
+            float useHeightMax = ds.UseHeightMax;
+            float smallDiameterDifference = ds.SmallDiameterDifference;
+            float dHeightMax = ds.DHeightMax;
+            float dHeightMin = ds.DHeightMin;
+            float aMax = ds.AMax;
+            float aMin = ds.AMin;
+
+            List<TakasaChokei> targets = new List<TakasaChokei>();
+            float bb = kyouko * c_ToMilliMeter;
+            TakasaChokei tc0 = new TakasaChokei(bb, kyoukoChokeiMilli, 0f, 0f, 0f, 0f);
+            targets.Add(tc0);
+
+            bool isZero = false;
+            foreach (var item in takasaChokeis)
+            {
+                float takasaMeter = item.Takasa * c_ToMMeter;
+
+                if (takasaMeter > useHeightMax || takasaMeter < kyouko) { continue; }
+
+                TakasaChokei extractedItem = new TakasaChokei(
+                item.Takasa, item.Chokei, item.JissokuChokei, item.X, item.Y, item.Z);
+
+                float tempTakasaMeter = takasaMeter - kyouko;
+                if (Math.Abs(tempTakasaMeter) < 1E-06)
+                {
+                    isZero = true;
+                    extractedItem.Chokei = kyoukoChokeiMilli;
+                }
+
+                targets.Add(item);
+            }
+
+            if (isZero)
+            {
+                targets.RemoveAt(0);
+            }
+
+            okuiriDai = 0f;
+            bool first = true;
+            int hassei = 0;
+            int hasseinai = 0;
+            while (true)
+            {
+                if (first)
+                {
+                    first = false;
+                }
+                else
+                {
+                    targets.RemoveAt(0);
+                }
+
+                // データが2点未満ならば、奥入り代は最小値のままで終了
+                int count_a = targets.Count;
+                if (count_a < 2)
+                {
+                    okuiriDai = aMin;
+                    return false;
+                }
+                float yoko2 = targets[0].Takasa * c_ToMMeter;
+                float yoko2Chokei = targets[0].Chokei * c_ToMMetre;
+                if (yoko2Chokei <= 0f) continue;
+
+                float yokodashita0 = 0f;
+                bool need = false;
+                hassei = 0;
+                hasseinai = 0;
+
+                for (int j = count_a - 1; j > 0; j--)
+                {
+                    float yokob1 = targets[j].Takasa * c_ToMMeter;
+                    float yokob2 = targets[j].Chokei * c_ToMMetre;
+                    float yokob = yokob1 - yoko2;
+                    if (yokob > dHeightMax) { continue; }
+
+                    bool isLast = j == (count_a - 1);
+                    if (yokob < dHeightMin && !isLast) { break; }
+
+                    if (yokob2 <= 0f) { continue; }
+                    if (yokob2 > yoko2Chokei) { continue; }
+                    float yokog = yokob2 - yoko2Chokei;
+                    if (Math.Abs(yokog) < smallDiameterDifference) { /*直径差が小さい時は使わない*/continue; }
+
+                    float yokoD = (float)Math.Log(yokob2 / yoko2Chokei);
+                    yokodashita0 = -yokob / yokoD;
+                    if (yokodashita0 >= aMin && yokodashita0 <= aMax)
+                    {
+                        need = true;
+                        break;
+                    }
+
+                    if (yokodashita0 > aMax) { hassei++; }
+                    if (yokodashita0 < aMin) { hasseinai++; }
+                }
+
+                if (need)
+                {
+                    okuiriDai = yokodashita0;
+                    return true;
+                }
+
+                if (hassei != hasseinai) break;
+            }
+
+            if (hassei > hasseinai)
+            {
+                okuiriDai = aMax;
+            }
+
+            if (hassei < hasseinai)
+            {
+                okuiriDai = aMin;
+            }
+
+            return true;
+        }
+
+        //---------------------------------------------------------------------
+        // 樹高、枝下高、枝下高直径を求めて設定する。
+        //---------------------------------------------------------------------
+        private static void CalculateJyuko(float kyouko, float okuiriDai, List<JyukoKyokusen> jyukoKyokusenList, float rinbunMitsudo, ref HosoriItem hosoriItem)
+        {
+            var treeAdditionalInfo = hosoriItem.TreeAdditionalInfo.Clone();
+            var jyushuName = treeAdditionalInfo.JyushuName;
+
+            jyushuName = NameNormalizer.NormalizeName(jyushuName);
+
+            // 胸高直径を取ってくる
+            float kyoukoChokei = treeAdditionalInfo.KyoukoChokei;
+            if (kyoukoChokei <= 0f)
+            {
+                kyoukoChokei = Local(kyouko, hosoriItem, okuiriDai);
+            }
+
+            float jyuko;
+            if (jyukoKyokusenList != null)
+            {
+                var jyukoKyokusen = jyukoKyokusenList.FirstOrDefault(
+                    (jyokusen => jyokusen.ContainsName(jyushuName)));
+                if (jyukoKyokusen != null && !jyukoKyokusen.IsDecided)
+                {
+                    jyukoKyokusen = null;
+                }
+
+                if (jyukoKyokusen == null)
+                {
+                    jyukoKyokusen = jyukoKyokusenList[0];
+                }
+                jyuko = jyukoKyokusen.GetJyuko(kyoukoChokei);
+            }
+            else
+            {
+                jyuko = treeAdditionalInfo.Jyuko;
+            }
+
+            float slope = CalcHeightVsDiameter(rinbunMitsudo, kyoukoChokei);
+            float edashitako = jyuko - slope;
+            float dHeight = CalcEdashitakoChokei(okuiriDai, kyouko, kyoukoChokei, edashitako);
+
+            treeAdditionalInfo.KyoukoChokei = kyoukoChokei;
+            treeAdditionalInfo.Jyuko = jyuko;
+            treeAdditionalInfo.Edashitako = edashitako;
+            treeAdditionalInfo.EdashitakoChokei = dHeight;
+            hosoriItem.TreeAdditionalInfo = treeAdditionalInfo;
+        }
+
+        //------------------------------------------------------------------
+        // 胸高直径を求める。
+        //------------------------------------------------------------------
+        private static float Local(float takasa,
+            HosoriItem hosoriItem,
+            float okuiriDai)
+        {
+            var takasaChokeis = hosoriItem.TakasaChokeis;
+
+            float chokoMaterial = 0f;
+            // 有効な最初のデータから胸高の位置の直径を推定する。
+            foreach (var takasaChokei in takasaChokeis)
+            {
+                float takasaMeter = takasaChokei.Takasa * c_ToMMeter;
+                float chokeiCetimeter = takasaChokei.Chokei * c_ToMMetre;
+                if (takasaMeter <= 0f) { continue; }
+                if (chokeiCetimeter <= 0) { continue; }
+
+                float tempTakasa = -(takasa - takasaMeter) / okuiriDai;
+                float expTempTakasa = (float)Math.Exp(tempTakasa);
+                chokoMaterial = chokeiCetimeter * expTempTakasa;
+                break;
+            }
+
+            return chokoMaterial;
+        }
+
+        //------------------------------------------------------------------
+        //【 枝下高直径の計算 】
+        //------------------------------------------------------------------
+        private static float CalcEdashitakoChokei(float okuiriDai, float kyouko, float kyoukoChokei, float edashitako)
+        {
+            // 奥入り代が0のときは0である。
+            if (okuiriDai == 0.0f) { return 0; }
+
+            float X22 = -(edashitako - kyouko) / okuiriDai;
+            float exp = (float)Math.Exp(X22);
+            float w = kyoukoChokei * exp;
+            return w;
+        }
+
+        //------------------------------------------------------------------
+        //【 樹冠長の計算 】
+        //------------------------------------------------------------------
+        private static float CalcHeightVsDiameter(float rinbunMitsudo, float kyoukoChokei)
+        {
+            float keisuu = 270;
+            float reirinbun = -0.5f;
+            float ringakuMitsudo_ = keisuu * (float)Math.Pow(rinbunMitsudo, reirinbun);
+
+            float rinbunMitsudoMax = 1.1f;
+
+            float ringakuMitsudoCalcMax = 40f;
+
+            float ringakuMitsudoCalcMax_ = rinbunMitsudoMax * ringakuMitsudo_;
+
+            float tempValue = -ringakuMitsudoCalcMax * kyoukoChokei / ringakuMitsudoCalcMax_;
+            float exp = (float)Math.Exp(tempValue);
+
+            float ret = ringakuMitsudoCalcMax_ * (1.0f - exp);
+            return ret;
+        }
+
+        //------------------------------------------------------------------
+        // 樹梢補正
+        //------------------------------------------------------------------
+        private static void Jyukojou(float okuiriDai, ref HosoriItem hosoriItem)
+        {
+            var treeAdditionalInfo = hosoriItem.TreeAdditionalInfo;
+            var os = hosoriItem.TakasaChokeis;
+            float dDash = treeAdditionalInfo.Jyuko;
+            float edashitakoChokei = treeAdditionalInfo.EdashitakoChokei;
+            float edashitako = treeAdditionalInfo.Edashitako;
+            int takasaChokeisCount = os.Count;
+            if (takasaChokeisCount < 1) { return; }
+            var p = CalculateParameter.CalculateHoseiTakasaChokeis;
+            float od0 = p.D0;
+            float jou = p.Alpha;
+            float heightWasori = os[0].Z;
+            float dakoTop = os[0].Takasa;
+            float dDiff = heightWasori - dakoTop;
+
+            List<TakasaChokei> bai = new List<TakasaChokei>();
+
+            // 樹芯位置の探索を前回の位置から続けるための番号
+            int bukiKaiten = -1;
+
+            float yoko = 0f;
+            float step = 0.1f;
+            do
+            {
+                float yoko1 = (dDash - yoko) / jou;
+                float yoko2 = (float)Math.Exp(yoko1);
+                float yoko3 = 1f / (od0 * yoko2);
+                float yoko4 = (edashitako - yoko) / okuiriDai;
+                float yoko5 = (float)Math.Exp(yoko4);
+                float yoko6 = 1.0f / (edashitakoChokei * yoko5);
+                float yoko7 = 1.0f / (yoko3 + yoko6);
+
+                var roomPos = GetTreeCenterPos(yoko, hosoriItem, ref bukiKaiten, out float density);
+
+                float temp1 = yoko * c_ToMilliMeter;
+                float temp2 = yoko7 * c_ToMetre;
+
+                float temp3 = roomPos.X * c_ToMilliMeter;
+                float temp4 = roomPos.Y * c_ToMilliMeter;
+
+                float takasaWasori = temp1 + dDiff;
+
+                int yokoInt = (int)Math.Round(temp1, MidpointRounding.AwayFromZero);
+                TakasaChokei ttc = new TakasaChokei(yokoInt, temp2, density, temp3, temp4, takasaWasori);
+                bai.Add(ttc);
+
+                yoko += step;
+            } while (!(yoko > dDash));
+
+            hosoriItem.TakasaChokeis = bai;
+        }
+
+        //------------------------------------------------------------------
+        // 樹梢補正で、樹芯位置を求める
+        //------------------------------------------------------------------
+        private static Vector2 GetTreeCenterPos(float takasa, HosoriItem hosoriItem, ref int bukiKaiten, out float heikinMitsudo)
+        {
+            Vector2 ret;
+            ret = Vector2.Zero;
+            heikinMitsudo = 0;
+
+            var p = CalculateParameter.CalculateHoseiTakasaChokeis;
+
+            bool useAbove = p.NotUseAboveEdashita_ForCalculateTreeCenter;
+            List<TakasaChokei> newTakasaChokeis = new List<TakasaChokei>();
+
+            foreach (var takasaChokei in hosoriItem.TakasaChokeis)
+            {
+                float tempX = takasaChokei.X;
+                float tempY = takasaChokei.Y;
+                // 一つでも有効な値がのこっているときだけ追加する
+                if (tempX == 0f && tempY == 0f) { continue; }
+
+                // 枝下高以上を使わないフラグが真のときだけ
+                if (useAbove)
+                {
+                    float edashitako = hosoriItem.TreeAdditionalInfo.Edashitako;
+                    float takasaMeter = takasaChokei.Takasa * c_ToMMeter;
+                    if (takasaMeter >= edashitako)
+                    {
+                        continue;
+                    }
+                }
+
+                newTakasaChokeis.Add(takasaChokei);
+            }
+
+            int count = newTakasaChokeis.Count;
+            if (count == 0)
+            {
+                return ret;
+            }
+            if (count == 1)
+            {
+                ret.X = newTakasaChokeis[0].X * c_ToMMeter;
+                ret.Y = newTakasaChokeis[0].Y * c_ToMMeter;
+                return ret;
+            }
+
+            var a = newTakasaChokeis[0];
+            var b = newTakasaChokeis[count - 1];
+            float aTakasaMeter = a.Takasa * c_ToMMeter;
+            float bTakasaMeter = b.Takasa * c_ToMMeter;
+
+            if (takasa < aTakasaMeter)
+            {
+                ret = FirstHoron(takasa, newTakasaChokeis);
+                return ret;
+            }
+
+            if (takasa >= aTakasaMeter && takasa <= bTakasaMeter)
+            {
+                ret = FirstChukan(takasa, newTakasaChokeis, ref bukiKaiten, out heikinMitsudo);
+                return ret;
+            }
+
+            if (takasa > bTakasaMeter)
+            {
+                ret = FirstKohan(takasa, newTakasaChokeis);
+                return ret;
+            }
+
+            return Vector2.Zero;
+        }
+
+        //------------------------------------------------------------------
+        // 元データより下側
+        //------------------------------------------------------------------
+        private static Vector2 FirstHoron(float takasa, List<TakasaChokei> takasaChokeis)
+        {
+            var z = CalculateParameter.CalculateHoseiTakasaChokeis;
+
+            // 傾きを求めるのに使うデータの高さの範囲
+            float DHeightMax_ForSlopeBelowOriginalData = z.DHeightMax_ForSlopeBelowOriginalData;
+
+            Vector2 vec;
+            vec = Vector2.Zero;
+            var firstTakasaChokei = takasaChokeis[0];
+            vec.X = firstTakasaChokei.X * c_ToMMeter;
+            vec.Y = firstTakasaChokei.Y * c_ToMMeter;
+
+            List<TakasaChokei> resultTakasaChokeis = new List<TakasaChokei>();
+            float aTakasaMeter = firstTakasaChokei.Takasa * c_ToMMeter;
+            foreach (var item in takasaChokeis)
+            {
+                float takasaMeter = item.Takasa * c_ToMMeter;
+                float dTakasa = takasaMeter - aTakasaMeter;
+                if (dTakasa > DHeightMax_ForSlopeBelowOriginalData)
+                {
+                    break;
+                }
+
+                resultTakasaChokeis.Add(item);
+            }
+
+            int count = resultTakasaChokeis.Count;
+
+            if (count < 2)
+            {
+                return vec;
+            }
+
+            var lastTakasaChokei = resultTakasaChokeis[count - 1];
+            var lastTakasaMeter = lastTakasaChokei.Takasa * c_ToMMeter;
+
+            float DHeight = aTakasaMeter - lastTakasaMeter;
+
+            Vector2 lastXY = Vector2.Zero;
+            lastXY.X = lastTakasaChokei.X * c_ToMMeter;
+            lastXY.Y = lastTakasaChokei.Y * c_ToMMeter;
+
+            // calc = vec + (vec - lastXY) / DHeight * (takasa - aTakasaMeter);
+            Vector2 vec_01 = vec - lastXY;
+            Vector2 vec_02 = vec_01 / DHeight;
+
+            float takasa_00 = takasa - aTakasaMeter;
+            Vector2 vec_03 = vec_02 * takasa_00;
+            Vector2 calc = vec + vec_03;
+
+            return calc;
+        }
+
+        //------------------------------------------------------------------
+        // 元データの範囲内
+        //------------------------------------------------------------------
+        private static Vector2 FirstChukan(
+            float takasa, List<TakasaChokei> takasaChokeis,
+            ref int startIndex, out float jissokuChokei)
+        {
+            jissokuChokei = 0f;
+            if (startIndex < 0)
+            {
+                startIndex = 0;
+            }
+
+            int start = startIndex;
+            int count = takasaChokeis.Count;
+            for (int i = start; i < count - 1; ++i)
+            {
+                var first = takasaChokeis[i];
+                var next = takasaChokeis[i + 1];
+
+                float firstTakasa = first.Takasa * c_ToMMeter;
+                float nextTakasa = next.Takasa * c_ToMMeter;
+
+                Vector2 firstXY;
+                firstXY = Vector2.Zero;
+                Vector2 nextXY;
+                nextXY = Vector2.Zero;
+
+                firstXY.X = first.X * c_ToMMeter;
+                nextXY.X = next.X * c_ToMMeter;
+                firstXY.Y = first.Y * c_ToMMeter;
+                nextXY.Y = next.Y * c_ToMMeter;
+
+                if (takasa >= firstTakasa && takasa <= nextTakasa) // 間に入るのはここ1箇所で，ここを見つけると抜ける。
+                {
+                    // 2点の樹芯位置を直線で補間して、任意高さにおける樹芯位置を求める。
+
+                    if (Math.Abs(takasa - firstTakasa) < 1E-06)
+                    {
+                        jissokuChokei = first.JissokuChokei;
+                    }
+
+                    if (Math.Abs(takasa - nextTakasa) < 1E-06)
+                    {
+                        jissokuChokei = next.JissokuChokei;
+                    }
+
+                    Vector2 deltaXY = nextXY - firstXY;
+                    float deltaT = nextTakasa - firstTakasa;
+                    Vector2 div = deltaXY / deltaT;
+                    Vector2 mul = div * (takasa - firstTakasa);
+                    Vector2 ret = firstXY + mul;
+                    return ret;
+                }
+
+                startIndex += 1;
+            }
+
+            return Vector2.Zero;
+        }
+
+        //------------------------------------------------------------------
+        // 元データより上側（末尾2点の勾配で求める）
+        //------------------------------------------------------------------
+        private static Vector2 FirstFst(float takasa, List<TakasaChokei> takasaChokeis)
+        {
+            // 末尾の2個のデータを対象にする
+            int nkb = 2;
+            TakasaChokei[] firstItems = new TakasaChokei[nkb];
+
+            int count1 = takasaChokeis.Count;
+            int count2 = count1 - nkb;
+            int aff = 0;
+            for (int i = count2; i < count1; ++i)
+            {
+                firstItems[aff] = takasaChokeis[i];
+                ++aff;
+            }
+
+            Vector2[] xyMeterArray = new Vector2[nkb];
+            float[] takasasMeter = new float[nkb];
+            for (int i = 0; i < nkb; ++i)
+            {
+                TakasaChokei item = firstItems[i];
+                xyMeterArray[i].X = item.X * c_ToMMeter;
+                xyMeterArray[i].Y = item.Y * c_ToMMeter;
+                takasasMeter[i] = item.Takasa * c_ToMMeter;
+            }
+
+            Vector2 dXY = xyMeterArray[1] - xyMeterArray[0];
+            float dTakasa = takasasMeter[1] - takasasMeter[0];
+            Vector2 div = dXY / dTakasa;
+
+            int count = nkb - 1;
+            float temp = takasa - takasasMeter[count];
+            Vector2 mul = div * temp;
+            Vector2 result = xyMeterArray[count] + mul;
+            return result;
+        }
+
+        //------------------------------------------------------------------
+        //【 高さの順に並べ替える 】
+        //------------------------------------------------------------------
+        private static void SortTakasaChokeis(
+            ref List<TakasaChokei> firstTakasaChokeis)
+        {
+            Comparison<TakasaChokei> takasaChokeiComparer = (takasaChokeiA, takasaChokeiB) =>
+           {
+               float takasaMeterA = takasaChokeiA.Takasa;
+               float takasaMeterB = takasaChokeiB.Takasa;
+               int diff = (int)takasaMeterA - (int)takasaMeterB;
+               return diff;
+           };
+            firstTakasaChokeis.Sort(takasaChokeiComparer);
+        }
+
+
+    }
+
+}
