@@ -90,7 +90,7 @@ namespace OWLSerialization {
 			using (StreamReader loadFile = new StreamReader(fileName, new UTF8Encoding(false))) {
 
 				// ドキュメントが空(要素0)の場合に例外
-				if (!loadFile.EndOfStream && loadFile.ReadLine().IndexOf(@"xsd:schema") > 0) {
+				if (!loadFile.EndOfStream && loadFile.ReadLine().IndexOf(@"xsd:schema") < 0) {
 					using (XmlReader reader = XmlReader.Create(loadFile, null)) {
 						if (deSerializer.CanDeserialize(reader)) {
 							// デシリアライズ
@@ -126,7 +126,7 @@ namespace OWLSerialization {
 			using (StreamReader loadFile = new StreamReader(fileName, new UTF8Encoding(false))) {
 
 				// ドキュメントが空(要素0)の場合に例外
-				if (!loadFile.EndOfStream && loadFile.ReadLine().IndexOf(@"xsd:schema") > 0) {
+				if (!loadFile.EndOfStream && loadFile.ReadLine().IndexOf(@"xsd:schema") < 0) {
 					using (XmlReader reader = XmlReader.Create(loadFile, null)) {
 						if (deSerializer.CanDeserialize(reader)) {
 							// デシリアライズ

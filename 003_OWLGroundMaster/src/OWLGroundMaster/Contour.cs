@@ -100,7 +100,7 @@ namespace OWLGroundMaster
 
             if (typeof(Contour).GetProperties().Length != CloneVariableNumber)
             {
-                System.Windows.Forms.MessageBox.Show(ContourGeometry.StringTable.DecodeSegment240());
+                System.Windows.Forms.MessageBox.Show((string)ContourGeometry.StringTable.DecodeSegment240());
             }
         }
 

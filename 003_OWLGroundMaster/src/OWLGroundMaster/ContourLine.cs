@@ -60,7 +60,7 @@ namespace OWLGroundMaster
 
             if (typeof(ContourLine).GetProperties().Length != CloneVariableNumber)
             {
-                System.Windows.Forms.MessageBox.Show(ContourGeometry.StringTable.DecodeSegment92());
+                System.Windows.Forms.MessageBox.Show((string)ContourGeometry.StringTable.DecodeSegment92());
             }
         }
 

@@ -95,6 +95,28 @@ namespace OWLGroundMaster
         }
 
         /// <summary>
+        /// 位置の下にある三角形の番号を、画像の色から求める。
+        /// </summary>
+        /// <param name="groundVtk">地面モデル</param>
+        /// <param name="position">地面モデルの座標系での位置</param>
+        /// <returns>三角形の番号(三角形が無い場合は-1)</returns>
+        internal int GetTriangleIndex(GroundVtk groundVtk, Vector3 position)
+        {
+            float scale = 1f / GroundBitmapOnePixelLength; // 長さからピクセル数への倍率
+            int pixelX = (int)Math.Floor(scale * (position.X - this.minX));
+            int pixelY = (int)Math.Floor(scale * (position.Z - this.minZ));
+            if (pixelX < 0 || pixelY < 0 || pixelX >= this.bitmap.Width || pixelY >= this.bitmap.Height)
+            {
+                return -1;
+            }
+
+            Color color = this.bitmap.GetPixel(pixelX, pixelY);
+            int colorIndex = color.R | (color.G << 8) | (color.B << 16); // 三角形を塗った色の番号(0は背景)
+
+            return colorIndex - 1;
+        }
+
+        /// <summary>
         /// 画像の1ピクセルあたりの長さを変更する。
         /// </summary>
         /// <param name="newOnePixelLength">新しい1ピクセルあたりの長さ</param>

@@ -1,6 +1,7 @@
 using OpenTK;
 using Utilities;
 using OWLHeight.HosoriData;
+using OWLBasicClass;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -215,7 +216,7 @@ namespace OWLHeight
                     extractedItem.Chokei = kyoukoChokeiMilli;
                 }
 
-                targets.Add(item);
+                targets.Add(extractedItem);
             }
 
             if (isZero)
@@ -660,6 +661,70 @@ namespace OWLHeight
             }
 
             return Vector2.Zero;
+        }
+
+        //------------------------------------------------------------------
+        // 元データより上側
+        //------------------------------------------------------------------
+        private static Vector2 FirstKohan(float takasa, List<TakasaChokei> takasaChokeis)
+        {
+            var z = CalculateParameter.CalculateHoseiTakasaChokeis;
+
+            // 上端2点の勾配を使う
+            if (z.UseTop2PointsSlope_ForSlopeAboveOriginalData)
+            {
+                return FirstFst(takasa, takasaChokeis);
+            }
+
+            // 傾きを求めるのに使うデータの高さの範囲
+            float DHeightOfTopRegion_ForSlopeAboveOriginalData = z.DHeightOfTopRegion_ForSlopeAboveOriginalData;
+
+            Vector2 vec;
+            vec = Vector2.Zero;
+            var topTakasaChokei = takasaChokeis[takasaChokeis.Count - 1];
+            vec.X = topTakasaChokei.X * c_ToMMeter;
+            vec.Y = topTakasaChokei.Y * c_ToMMeter;
+
+            List<TakasaChokei> resultTakasaChokeis = new List<TakasaChokei>();
+            float bTakasaMeter = topTakasaChokei.Takasa * c_ToMMeter;
+            for (int i = takasaChokeis.Count - 1; i >= 0; --i)
+            {
+                var item = takasaChokeis[i];
+                float takasaMeter = item.Takasa * c_ToMMeter;
+                float dTakasa = bTakasaMeter - takasaMeter;
+                if (dTakasa > DHeightOfTopRegion_ForSlopeAboveOriginalData)
+                {
+                    break;
+                }
+
+                resultTakasaChokeis.Add(item);
+            }
+
+            int count = resultTakasaChokeis.Count;
+
+            if (count < 2)
+            {
+                return vec;
+            }
+
+            var lowestTakasaChokei = resultTakasaChokeis[count - 1];
+            var lowestTakasaMeter = lowestTakasaChokei.Takasa * c_ToMMeter;
+
+            float DHeight = bTakasaMeter - lowestTakasaMeter;
+
+            Vector2 lowestXY = Vector2.Zero;
+            lowestXY.X = lowestTakasaChokei.X * c_ToMMeter;
+            lowestXY.Y = lowestTakasaChokei.Y * c_ToMMeter;
+
+            // calc = vec + (vec - lowestXY) / DHeight * (takasa - bTakasaMeter);
+            Vector2 vec_01 = vec - lowestXY;
+            Vector2 vec_02 = vec_01 / DHeight;
+
+            float takasa_00 = takasa - bTakasaMeter;
+            Vector2 vec_03 = vec_02 * takasa_00;
+            Vector2 calc = vec + vec_03;
+
+            return calc;
         }
 
         //------------------------------------------------------------------

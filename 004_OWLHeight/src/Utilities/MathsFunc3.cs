@@ -326,6 +326,39 @@ namespace Utilities
             };
         }
 
+        /// <summary>
+        /// 累積和から最小二乗法で直線 y = intercept + slope・x を求める。
+        /// </summary>
+        /// <param name="sumX">Σx</param>
+        /// <param name="sumXX">Σx²</param>
+        /// <param name="sumXY">Σxy</param>
+        /// <param name="sumY">Σy</param>
+        /// <param name="count">データ数</param>
+        /// <param name="slope">傾き</param>
+        /// <param name="intercept">切片</param>
+        /// <returns>直線が求まったか(データが2点未満、または行列が特異なときはfalse)</returns>
+        internal static bool cz(float sumX, float sumXX, float sumXY, float sumY, int count, out float slope, out float intercept)
+        {
+            slope = 0f;
+            intercept = 0f;
+            if (count < 2)
+            {
+                return false;
+            }
+
+            // 正規方程式 [[Σx², Σx], [Σx, n]]・(slope, intercept) = (Σxy, Σy)
+            Matrix2 matrix = new Matrix2(sumXX, sumX, sumX, count);
+            if (Math.Abs(matrix.Determinant) <= 1e-6f * Math.Abs(sumXX * count))
+            {
+                return false;
+            }
+
+            Vector2 solution = Transform(Matrix2.Invert(matrix), new Vector2(sumXY, sumY));
+            slope = solution.X;
+            intercept = solution.Y;
+            return true;
+        }
+
         internal class RowProducts
         {
             internal static float DotRow0(Vector2 row, Vector2 vector)

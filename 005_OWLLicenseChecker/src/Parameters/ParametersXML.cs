@@ -2,7 +2,6 @@ using System;
 using System.CodeDom;
 using System.Windows.Forms;
 using OWLLicenseChecker;
-using OWLLicenseChecker.Form;
 using System.Xml.Serialization;
 using System.IO;
 using System.Reflection;

@@ -1,6 +1,5 @@
 using System.CodeDom;
 using System.Windows.Forms;
-using OWLLicenseChecker.Form;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 

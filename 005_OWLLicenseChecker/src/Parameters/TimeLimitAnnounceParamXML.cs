@@ -3,7 +3,6 @@ using System.CodeDom;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using OWLLicenseChecker;
-using OWLLicenseChecker.Form;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Reflection;
@@ -23,7 +22,7 @@ namespace OWLLicenseChecker.Parameters
 
     public static class TimeLimitAnnounceParamXML
     {
-        private static String ParamFileName;
+        private static String ParamFileName = "TimeLimitAnnounceParameters.xml";
 
         public static TimeLimitAnnounceParameters SetParameters()
         {
