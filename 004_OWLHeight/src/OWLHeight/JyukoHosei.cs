@@ -681,36 +681,27 @@ namespace OWLHeight
 
             Vector2 vec;
             vec = Vector2.Zero;
-            var topTakasaChokei = takasaChokeis[takasaChokeis.Count - 1];
+            int topIndex = takasaChokeis.Count - 1;
+            var topTakasaChokei = takasaChokeis[topIndex];
             vec.X = topTakasaChokei.X * c_ToMMeter;
             vec.Y = topTakasaChokei.Y * c_ToMMeter;
-
-            List<TakasaChokei> resultTakasaChokeis = new List<TakasaChokei>();
             float bTakasaMeter = topTakasaChokei.Takasa * c_ToMMeter;
-            for (int i = takasaChokeis.Count - 1; i >= 0; --i)
-            {
-                var item = takasaChokeis[i];
-                float takasaMeter = item.Takasa * c_ToMMeter;
-                float dTakasa = bTakasaMeter - takasaMeter;
-                if (dTakasa > DHeightOfTopRegion_ForSlopeAboveOriginalData)
-                {
-                    break;
-                }
 
-                resultTakasaChokeis.Add(item);
+            // 上端から範囲内にある、いちばん低いデータを探す
+            int lowestIndex = topIndex;
+            while (lowestIndex > 0 && bTakasaMeter - takasaChokeis[lowestIndex - 1].Takasa * c_ToMMeter <= DHeightOfTopRegion_ForSlopeAboveOriginalData)
+            {
+                --lowestIndex;
             }
 
-            int count = resultTakasaChokeis.Count;
-
-            if (count < 2)
+            // 範囲内のデータが2点未満
+            if (lowestIndex == topIndex)
             {
                 return vec;
             }
 
-            var lowestTakasaChokei = resultTakasaChokeis[count - 1];
-            var lowestTakasaMeter = lowestTakasaChokei.Takasa * c_ToMMeter;
-
-            float DHeight = bTakasaMeter - lowestTakasaMeter;
+            var lowestTakasaChokei = takasaChokeis[lowestIndex];
+            float DHeight = bTakasaMeter - lowestTakasaChokei.Takasa * c_ToMMeter;
 
             Vector2 lowestXY = Vector2.Zero;
             lowestXY.X = lowestTakasaChokei.X * c_ToMMeter;
