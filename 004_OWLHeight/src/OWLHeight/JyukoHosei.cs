@@ -679,12 +679,8 @@ namespace OWLHeight
             // 傾きを求めるのに使うデータの高さの範囲
             float DHeightOfTopRegion_ForSlopeAboveOriginalData = z.DHeightOfTopRegion_ForSlopeAboveOriginalData;
 
-            Vector2 vec;
-            vec = Vector2.Zero;
             int topIndex = takasaChokeis.Count - 1;
             var topTakasaChokei = takasaChokeis[topIndex];
-            vec.X = topTakasaChokei.X * c_ToMMeter;
-            vec.Y = topTakasaChokei.Y * c_ToMMeter;
             float bTakasaMeter = topTakasaChokei.Takasa * c_ToMMeter;
 
             // 上端から範囲内にある、いちばん低いデータを探す
@@ -697,25 +693,11 @@ namespace OWLHeight
             // 範囲内のデータが2点未満
             if (lowestIndex == topIndex)
             {
-                return vec;
+                return new Vector2(topTakasaChokei.X * c_ToMMeter, topTakasaChokei.Y * c_ToMMeter);
             }
 
-            var lowestTakasaChokei = takasaChokeis[lowestIndex];
-            float DHeight = bTakasaMeter - lowestTakasaChokei.Takasa * c_ToMMeter;
-
-            Vector2 lowestXY = Vector2.Zero;
-            lowestXY.X = lowestTakasaChokei.X * c_ToMMeter;
-            lowestXY.Y = lowestTakasaChokei.Y * c_ToMMeter;
-
-            // calc = vec + (vec - lowestXY) / DHeight * (takasa - bTakasaMeter);
-            Vector2 vec_01 = vec - lowestXY;
-            Vector2 vec_02 = vec_01 / DHeight;
-
-            float takasa_00 = takasa - bTakasaMeter;
-            Vector2 vec_03 = vec_02 * takasa_00;
-            Vector2 calc = vec + vec_03;
-
-            return calc;
+            // いちばん低いデータと上端の2点の勾配で求める
+            return FirstFst(takasa, new List<TakasaChokei> { takasaChokeis[lowestIndex], topTakasaChokei });
         }
 
         //------------------------------------------------------------------
