@@ -148,8 +148,12 @@ namespace OWLTests
 
                 ChosaDataBase loaded = (ChosaDataBase)OWLSerializer.XmlLoad(path, typeof(ChosaDataBase));
                 ChosaDataBase loadedT = OWLSerializer.XmlLoad<ChosaDataBase>(path);
+                // 宣言行のないXMLファイル
+                File.WriteAllLines(path, File.ReadAllLines(path).Skip(1));
+                ChosaDataBase noDeclaration = (ChosaDataBase)OWLSerializer.XmlLoad(path, typeof(ChosaDataBase));
+                ChosaDataBase noDeclarationT = OWLSerializer.XmlLoad<ChosaDataBase>(path);
 
-                foreach (ChosaDataBase data in new[] { loaded, loadedT })
+                foreach (ChosaDataBase data in new[] { loaded, loadedT, noDeclaration, noDeclarationT })
                 {
                     Assert.Equal("第1林班", data.DataName);
                     Assert.Equal(new[] { "area", "surveyor" }, data.OptionData.Keys.OrderBy(k => k));

@@ -91,6 +91,9 @@ namespace OWLSerialization {
 
 				// ドキュメントが空(要素0)の場合に例外
 				if (!loadFile.EndOfStream && loadFile.ReadLine().IndexOf(@"xsd:schema") < 0) {
+					// 判定に読んだ先頭行から(BOMの後ろから)読み直す
+					loadFile.BaseStream.Position = loadFile.CurrentEncoding.GetPreamble().Length;
+					loadFile.DiscardBufferedData();
 					using (XmlReader reader = XmlReader.Create(loadFile, null)) {
 						if (deSerializer.CanDeserialize(reader)) {
 							// デシリアライズ
@@ -127,6 +130,9 @@ namespace OWLSerialization {
 
 				// ドキュメントが空(要素0)の場合に例外
 				if (!loadFile.EndOfStream && loadFile.ReadLine().IndexOf(@"xsd:schema") < 0) {
+					// 判定に読んだ先頭行から(BOMの後ろから)読み直す
+					loadFile.BaseStream.Position = loadFile.CurrentEncoding.GetPreamble().Length;
+					loadFile.DiscardBufferedData();
 					using (XmlReader reader = XmlReader.Create(loadFile, null)) {
 						if (deSerializer.CanDeserialize(reader)) {
 							// デシリアライズ
@@ -323,7 +329,7 @@ namespace OWLSerialization {
 		/// <param name="errorCode">設定したキーコードで解読に成功したか、それ以外かを返します。</param>
 		/// <returns>復号成否が反映されたXmlDocument</returns>
 		private static XmlDocument DecryptXmlDocumentIfEncrypted(XmlDocument xmlDocument, out DECRYPT_STATUS errorCode) {
-			errorCode = DECRYPT_STATUS.NULL_OR_EMPTY;
+			errorCode = DECRYPT_STATUS.NONE;
 
 			XmlElement xmlEncryptedData = xmlDocument.GetElementsByTagName("EncryptedData")[0] as XmlElement;
 
