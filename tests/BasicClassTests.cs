@@ -126,6 +126,8 @@ namespace OWLTests
             Assert.Equal(new[] { 139.5, 35.25, double.NaN, double.NaN }, new[] { lonLat.Lon, lonLat.Lat, lonLat.Mx, lonLat.My });
             Assert.Equal(new[] { double.NaN, double.NaN, -12.5, 400.0 }, new[] { mercator.Lon, mercator.Lat, mercator.Mx, mercator.My });
             Assert.False(new GpsMeasuredData().IsUseable());
+            GpsMeasuredData unset = new GpsData(139.5, 35.25).MeasuredData;
+            Assert.Equal(new[] { double.NaN, double.NaN }, new[] { unset.Lon, unset.Lat });
 
             GpsMeasuredData clone = mercator.Clone();
             mercator.SetAllZero();

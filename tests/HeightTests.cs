@@ -127,7 +127,8 @@ namespace OWLTests
                 Tree(3, "スギ", (uint)(Ryuboku.Flag.SELECTED | Ryuboku.Flag.DELETE)),
                 Tree(4, "スギ", (uint)Ryuboku.Flag.SELECTED, Ryuboku.RYUBOKU_STATUS_KOSON),
                 Tree(5, string.Empty, (uint)Ryuboku.Flag.SELECTED),
-                null);
+                null,
+                new HosoriItem());
             List<JyukoKyokusen> kyokusenList;
 
             Hosori inPlot = JyukoHosei.Run(original, RinbunMitsudo, Kyouko, new List<JissokuData> { Sugi }, true, out kyokusenList);
@@ -137,6 +138,7 @@ namespace OWLTests
             Assert.Equal(new[] { true, true, false, false, false }, all.HosoriItems.Take(5).Select(IsCorrected));
             Assert.Equal(14, inPlot.HosoriItems[1].TakasaChokeis.Count);
             Assert.Null(all.HosoriItems[5]);
+            Assert.Empty(all.HosoriItems[6].TakasaChokeis);
         }
 
         [Fact]

@@ -197,7 +197,7 @@ namespace OWLBasicClass
         /// <returns>該当するデータ</returns>
         private double getData(GISCoordinateType targetCoordinateType, int dataIndex)
         {
-            if (this.coordinateType != targetCoordinateType)
+            if (this.coordinateType != targetCoordinateType || this.data == null)
             {
                 return Double.NaN;
             }

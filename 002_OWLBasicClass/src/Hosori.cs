@@ -52,7 +52,10 @@ namespace OWLBasicClass
         public HosoriItem Clone()
         {
             HosoriItem clone = new HosoriItem(RyubokuId);
-            clone.TakasaChokeis.AddRange(TakasaChokeis);
+            if (TakasaChokeis != null)
+            {
+                clone.TakasaChokeis.AddRange(TakasaChokeis);
+            }
             clone.TreeAdditionalInfo = TreeAdditionalInfo?.Clone();
             return clone;
         }

@@ -1040,13 +1040,13 @@ namespace OWLBasicClass
         /// <summary>樹形比 H/D</summary>
         public string GetFloorShapeRatioString()
         {
-            return this.ShapeRatio.ToString("F0");
+            return System.Math.Floor(this.ShapeRatio).ToString("F0");
         }
 
         /// <summary>活立木樹形比 H/D</summary>
         public string GetFloorKatuyakuShapeRatioString()
         {
-            return this.KatuyakuShapeRatio.ToString("F0");
+            return System.Math.Floor(this.KatuyakuShapeRatio).ToString("F0");
         }
 
         public float GetFloorCO2()
