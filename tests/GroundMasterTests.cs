@@ -58,6 +58,10 @@ namespace OWLTests
             Assert.Equal(1.1f, GroundHeight.GetGroundHeight(path, 7f, 2f), 3);  // 三角形(0,1,2)の中
             Assert.Equal(2.6f, GroundHeight.GetGroundHeight(path, 2f, 7f), 3);  // 三角形(2,3,0)の中
             Assert.Equal(1.5f, GroundHeight.GetGroundHeight(path, 5f, 5f), 3);  // 対角線(辺)の上
+
+            // 頂点IDにマイナスを含む要素は除かれる
+            string withMinus = WriteVtk("minus.vtk", "TRIANGLE_STRIPS", SquarePoints, new[] { new[] { 0, 1, 2 }, new[] { 0, -1, 3 }, new[] { 2, 3, 0 } });
+            Assert.Equal(2.6f, GroundHeight.GetGroundHeight(withMinus, 2f, 7f), 3);
         }
 
         [Fact]
@@ -71,6 +75,10 @@ namespace OWLTests
             Assert.Equal(2.6f, GroundHeight.GetGroundHeight(groundData, 2f, 7f), 3);
             Assert.Equal(2.0f, GroundHeight.GetGroundHeight(groundData, 10f, 5f), 3);  // 二つの四角形が共有する、x方向に延びない辺の上
             Assert.Equal(0.8f, GroundHeight.GetGroundHeight(groundData, 16f, 2f), 3);  // 三角形(1,4,5): z = 1 - 0.1(x-10) + 0.2y
+
+            // 1ピクセルあたりの長さを変えると、画像は新しい長さで描き直される
+            groundData.GroundBitmapData.ChangeGroundBitmapOnePixelLength(0.05f);
+            Assert.Equal(1.1f, GroundHeight.GetGroundHeight(groundData, 7f, 2f), 3);
         }
 
         [Fact]

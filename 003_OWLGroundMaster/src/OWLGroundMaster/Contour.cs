@@ -199,6 +199,7 @@ namespace OWLGroundMaster
                         polyLine.Add(lineSegment.RightVertex);
                         segments.RemoveAt(i);
                         segmentNumber--;
+                        i--; // 取り除いた線分の次の線分が同じインデックスに来る
 
                         continue;
                     }
@@ -209,6 +210,7 @@ namespace OWLGroundMaster
                         polyLine.Add(lineSegment.LeftVertex);
                         segments.RemoveAt(i);
                         segmentNumber--;
+                        i--; // 取り除いた線分の次の線分が同じインデックスに来る
                     }
                 }
 

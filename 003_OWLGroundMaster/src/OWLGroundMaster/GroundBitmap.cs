@@ -87,6 +87,7 @@ namespace OWLGroundMaster
                 SolidBrush brush = new SolidBrush(Color.Black);
                 brush.Color = Color.FromArgb(255, colorBytes[0], colorBytes[1], colorBytes[2]);
                 graphics.FillPolygon(brush, points);
+                brush.Dispose();
 
                 colorIndex++;
             }
@@ -102,6 +103,11 @@ namespace OWLGroundMaster
         /// <returns>三角形の番号(三角形が無い場合は-1)</returns>
         internal int GetTriangleIndex(GroundVtk groundVtk, Vector3 position)
         {
+            if (this.bitmap == null)
+            {
+                CreateBitmap(groundVtk); // 1ピクセルあたりの長さが変わったので描き直す
+            }
+
             float scale = 1f / GroundBitmapOnePixelLength; // 長さからピクセル数への倍率
             int pixelX = (int)Math.Floor(scale * (position.X - this.minX));
             int pixelY = (int)Math.Floor(scale * (position.Z - this.minZ));
@@ -123,6 +129,10 @@ namespace OWLGroundMaster
         public void ChangeGroundBitmapOnePixelLength(float newOnePixelLength)
         {
             GroundBitmapOnePixelLength = newOnePixelLength;
+
+            // 画像は次に三角形の番号を求めるときに、新しい長さで描き直す
+            this.bitmap?.Dispose();
+            this.bitmap = null;
         }
     }
 }

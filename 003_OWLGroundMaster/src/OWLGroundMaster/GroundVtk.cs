@@ -125,6 +125,7 @@ namespace OWLGroundMaster
 
                                     // Indices作成
                                     List<int> indicesBuf = new List<int>();
+                                    int minusElementCount = 0; // 頂点IDにマイナスを含むので除いた要素の数
 
                                     for (int i = 0; i < NumElement; i++)
                                     {
@@ -157,9 +158,14 @@ namespace OWLGroundMaster
                                                 indicesBuf.Add(temp[index]);
                                             }
                                         }
+                                        else
+                                        {
+                                            minusElementCount++;
+                                        }
                                     }
 
                                     Indices = indicesBuf.ToArray();
+                                    NumElement -= minusElementCount;
 
                                     if (fillNumInRow == 3) { MeshShape = eShape.Triangle; }
                                     if (fillNumInRow == 4) { MeshShape = eShape.Quad; }
