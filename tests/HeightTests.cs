@@ -74,6 +74,11 @@ namespace OWLTests
             Assert.Equal(0.02f, kyokusen.CurveA, 3);
             Assert.Equal(0.17f, kyokusen.CurveB, 3);
             Assert.Equal(Naslund(0.02f, 0.17f, 25f), kyokusen.GetJyuko(25f), 2);
+
+            // 樹高が胸高以下の木は使わない
+            JissokuData withLow = Jissoku("スギ", 0.02f, 0.17f, 10f, 20f, 30f, 40f);
+            withLow.ItemList.Add(new JissokuDataItem { KyoukoChokei = 5f, Jyuko = Kyouko });
+            Assert.Equal(Naslund(0.02f, 0.17f, 25f), JyukoKyokusen.CreateNaslundJyukoKyokusen(withLow, Kyouko).GetJyuko(25f), 2);
         }
 
         [Fact]
@@ -112,6 +117,11 @@ namespace OWLTests
                 Assert.True(corrected[i].Chokei > 0f);
             }
             Assert.InRange(corrected.Last().Takasa, jyuko * 1000f - 150f, jyuko * 1000f);  // 0.1mずつ足した誤差で、最後の一歩が欠けることがある
+
+            // 樹種の曲線が決まらないときは、決定できた曲線を使う
+            JissokuData undecided = Jissoku("ヒノキ", 0.05f, 0.2f, 30f);
+            Hosori other = JyukoHosei.Run(HosoriOf(Tree(2, "カラマツ", (uint)Ryuboku.Flag.SELECTED)), RinbunMitsudo, Kyouko, new List<JissokuData> { undecided, Sugi }, true, out kyokusenList);
+            Assert.Equal(jyuko, other.HosoriItems[0].TreeAdditionalInfo.Jyuko, 2);
 
             // 元のHosoriは変わらない
             Assert.Equal(14, original.HosoriItems[0].TakasaChokeis.Count);

@@ -333,7 +333,7 @@ namespace OWLHeight
 
                 if (jyukoKyokusen == null)
                 {
-                    jyukoKyokusen = jyukoKyokusenList[0];
+                    jyukoKyokusen = jyukoKyokusenList.First(jyokusen => jyokusen.IsDecided); // 決定できた曲線は一つ以上ある
                 }
                 jyuko = jyukoKyokusen.GetJyuko(kyoukoChokei);
             }

@@ -149,7 +149,7 @@ namespace OWLHeight
                 var kyoukoChokei = item.KyoukoChokei * 0.01f;
                 var jyuko = item.Jyuko;
                 var kyoukoKei = this.kyoukoHeight;
-                if (kyoukoChokei <= 0.0 || jyuko <= 0.0)
+                if (kyoukoChokei <= 0.0 || jyuko <= 0.0 || jyuko <= kyoukoKei)
                 {
                     continue;
                 }
