@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Net.NetworkInformation;
 using System.ServiceModel;
 using System.Threading;
 using OwlMessaging;
@@ -62,6 +64,12 @@ namespace OWLTests
     /// </summary>
     public class MessagingTests
     {
+        /// <summary>指定したポートへの、つながったままのクライアント接続の数</summary>
+        private static int OpenConnections(int port)
+        {
+            return IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections().Count(c => c.State == TcpState.Established && c.RemoteEndPoint.Port == port);
+        }
+
         [Fact]
         public void WalkerClientCallsReachTheWalkerService()
         {
@@ -70,12 +78,13 @@ namespace OWLTests
 
             Assert.Equal(WalkerClient.ansKind.CONFORM, WalkerClient.SetPcdfileInfo(new WalkerMessageInfo("/data/a.pcd", 3)));
             Assert.Equal(WalkerClient.ansKind.SUCCESS, WalkerClient.SetPcdfile("b.pcd"));
-            Assert.Equal(WalkerClient.ansKind.SUCCESS, WalkerClient.SetRyubokuId(42));
+            Assert.Equal(WalkerClient.ansKind.CONFORM, WalkerClient.SetRyubokuId(42));  // Walkerの答えをそのまま返す
             Assert.Equal(WalkerClient.ansKind.CONFORM, WalkerClient.SetRyubokuStatus(42, 16));
             Assert.Equal(WalkerClient.ansKind.SUCCESS, WalkerClient.SendMessage("こんにちは"));
             Assert.Equal(WalkerClient.ansKind.CONFORM, WalkerClient.AskOpenFile("/data"));
 
             Assert.Equal(new[] { "info /data/a.pcd 3", "file b.pcd", "id 42", "status 42 16", "msg こんにちは", "open /data" }, walker.Calls);
+            Assert.Equal(0, OpenConnections(7835));  // 呼び出しごとに接続を閉じる
         }
 
         [Fact]
@@ -95,6 +104,7 @@ namespace OWLTests
             Assert.Equal(ManagerClient.ansKind.CONFORM, ManagerClient.SetTreeInfo(treeInfo, "/plot"));
 
             Assert.Equal(new[] { "info /data/a.pcd 3", "file b.pcd", "id 42 /plot", "status 42 16 True /plot", "tree 1 7 1.5 -2.5 0.25 18.5 32.5 /plot" }, manager.Calls);
+            Assert.Equal(0, OpenConnections(7836));
         }
     }
 }

@@ -43,7 +43,8 @@ namespace OwlMessaging
         public static ansKind SetPcdfileInfo(WalkerMessageInfo info)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlManager IF = new ChannelFactory<IOwlManager>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlManager> factory = new ChannelFactory<IOwlManager>(binding, URI);
+            IOwlManager IF = factory.CreateChannel();
 
             try
             {
@@ -53,12 +54,17 @@ namespace OwlMessaging
             {
                 return ansKind.ERROR;
             }
+            finally
+            {
+                WalkerClient.CloseFactory(factory);
+            }
         }
 
         public static ansKind SetPcdfile(string filename)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlManager IF = new ChannelFactory<IOwlManager>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlManager> factory = new ChannelFactory<IOwlManager>(binding, URI);
+            IOwlManager IF = factory.CreateChannel();
 
             try
             {
@@ -67,6 +73,10 @@ namespace OwlMessaging
             catch (EndpointNotFoundException)
             {
                 return ansKind.ERROR;
+            }
+            finally
+            {
+                WalkerClient.CloseFactory(factory);
             }
         }
 
@@ -79,7 +89,8 @@ namespace OwlMessaging
         public static ansKind SetRyubokuId(int id, string folderPath)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlManager IF = new ChannelFactory<IOwlManager>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlManager> factory = new ChannelFactory<IOwlManager>(binding, URI);
+            IOwlManager IF = factory.CreateChannel();
 
             try
             {
@@ -89,6 +100,10 @@ namespace OwlMessaging
             catch (EndpointNotFoundException)
             {
                 return ansKind.ERROR;
+            }
+            finally
+            {
+                WalkerClient.CloseFactory(factory);
             }
         }
 
@@ -100,7 +115,8 @@ namespace OwlMessaging
         public static ansKind SetRyubokuStatus(int id, int flag, bool isState, string folderPath)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlManager IF = new ChannelFactory<IOwlManager>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlManager> factory = new ChannelFactory<IOwlManager>(binding, URI);
+            IOwlManager IF = factory.CreateChannel();
 
             try
             {
@@ -110,6 +126,10 @@ namespace OwlMessaging
             catch (EndpointNotFoundException)
             {
                 return ansKind.ERROR;
+            }
+            finally
+            {
+                WalkerClient.CloseFactory(factory);
             }
         }
 
@@ -121,7 +141,8 @@ namespace OwlMessaging
         public static ansKind SetTreeInfo(WalkerTreeInfo info, string folderPath)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlManager IF = new ChannelFactory<IOwlManager>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlManager> factory = new ChannelFactory<IOwlManager>(binding, URI);
+            IOwlManager IF = factory.CreateChannel();
 
             try
             {
@@ -130,6 +151,10 @@ namespace OwlMessaging
             catch (EndpointNotFoundException)
             {
                 return ansKind.ERROR;
+            }
+            finally
+            {
+                WalkerClient.CloseFactory(factory);
             }
         }
     }

@@ -45,7 +45,8 @@ namespace OwlMessaging
         public static ansKind SetPcdfileInfo(WalkerMessageInfo info, int timeoutSec = 180)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlWalker IF = new ChannelFactory<IOwlWalker>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlWalker> factory = new ChannelFactory<IOwlWalker>(binding, URI);
+            IOwlWalker IF = factory.CreateChannel();
             (IF as IContextChannel).OperationTimeout = TimeSpan.FromSeconds(timeoutSec);
 
             try
@@ -56,12 +57,17 @@ namespace OwlMessaging
             {
                 return ansKind.ERROR;
             }
+            finally
+            {
+                CloseFactory(factory);
+            }
         }
 
         public static ansKind SetPcdfile(string filename, int timeoutSec = 180)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlWalker IF = new ChannelFactory<IOwlWalker>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlWalker> factory = new ChannelFactory<IOwlWalker>(binding, URI);
+            IOwlWalker IF = factory.CreateChannel();
             (IF as IContextChannel).OperationTimeout = TimeSpan.FromSeconds(timeoutSec);
 
             try
@@ -71,6 +77,10 @@ namespace OwlMessaging
             catch (EndpointNotFoundException)
             {
                 return ansKind.ERROR;
+            }
+            finally
+            {
+                CloseFactory(factory);
             }
         }
 
@@ -83,17 +93,21 @@ namespace OwlMessaging
         public static ansKind SetRyubokuId(int id, int timeoutSec = 180)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlWalker IF = new ChannelFactory<IOwlWalker>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlWalker> factory = new ChannelFactory<IOwlWalker>(binding, URI);
+            IOwlWalker IF = factory.CreateChannel();
             (IF as IContextChannel).OperationTimeout = TimeSpan.FromSeconds(timeoutSec);
 
             try
             {
-                IF.SetRyubokuId(id);
-                return ansKind.SUCCESS;
+                return IF.SetRyubokuId(id);
             }
             catch (EndpointNotFoundException)
             {
                 return ansKind.ERROR;
+            }
+            finally
+            {
+                CloseFactory(factory);
             }
         }
 
@@ -106,7 +120,8 @@ namespace OwlMessaging
         public static ansKind SetRyubokuStatus(int id, int flag, int timeoutSec = 180)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlWalker IF = new ChannelFactory<IOwlWalker>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlWalker> factory = new ChannelFactory<IOwlWalker>(binding, URI);
+            IOwlWalker IF = factory.CreateChannel();
             (IF as IContextChannel).OperationTimeout = TimeSpan.FromSeconds(timeoutSec);
 
             try
@@ -116,6 +131,10 @@ namespace OwlMessaging
             catch (EndpointNotFoundException)
             {
                 return ansKind.ERROR;
+            }
+            finally
+            {
+                CloseFactory(factory);
             }
         }
 
@@ -128,7 +147,8 @@ namespace OwlMessaging
         public static ansKind SendMessage(string msg, int timeoutSec = 180)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlWalker IF = new ChannelFactory<IOwlWalker>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlWalker> factory = new ChannelFactory<IOwlWalker>(binding, URI);
+            IOwlWalker IF = factory.CreateChannel();
             (IF as IContextChannel).OperationTimeout = TimeSpan.FromSeconds(timeoutSec);
 
             try
@@ -138,6 +158,10 @@ namespace OwlMessaging
             catch (EndpointNotFoundException)
             {
                 return ansKind.ERROR;
+            }
+            finally
+            {
+                CloseFactory(factory);
             }
         }
 
@@ -150,7 +174,8 @@ namespace OwlMessaging
         public static ansKind AskOpenFile(string PcdFolderPath, int timeoutSec = 180)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            IOwlWalker IF = new ChannelFactory<IOwlWalker>(binding, URI).CreateChannel();
+            ChannelFactory<IOwlWalker> factory = new ChannelFactory<IOwlWalker>(binding, URI);
+            IOwlWalker IF = factory.CreateChannel();
             (IF as IContextChannel).OperationTimeout = TimeSpan.FromSeconds(timeoutSec);
 
             try
@@ -160,6 +185,26 @@ namespace OwlMessaging
             catch (EndpointNotFoundException)
             {
                 return ansKind.ERROR;
+            }
+            finally
+            {
+                CloseFactory(factory);
+            }
+        }
+
+        /// <summary>
+        /// チャネルファクトリと、それが作ったチャネルを閉じる(閉じられない場合は中止する)。ManagerClientも使う。
+        /// </summary>
+        /// <param name="factory">チャネルファクトリ</param>
+        internal static void CloseFactory(ChannelFactory factory)
+        {
+            try
+            {
+                factory.Close();
+            }
+            catch
+            {
+                factory.Abort();
             }
         }
     }
