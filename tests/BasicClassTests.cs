@@ -8,7 +8,7 @@ using Xunit;
 namespace OWLTests
 {
     /// <summary>
-    /// 調査データ(002_OWLBasicClass)
+    /// 調査データ(OWLBasicClass)
     /// </summary>
     public class BasicClassTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace OWLTests
 {
     /// <summary>
-    /// 地面モデル(003_OWLGroundMaster): 地面の高さと等高線
+    /// 地面モデル(OWLGroundMaster): 地面の高さと等高線
     /// </summary>
     public class GroundMasterTests : IDisposable
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace OWLTests
 {
     /// <summary>
-    /// 樹梢補正(004_OWLHeight): ナスランド式の樹高曲線と Hosori の補正
+    /// 樹梢補正(OWLHeight): ナスランド式の樹高曲線と Hosori の補正
     /// </summary>
     public class HeightTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace OWLTests
 {
     /// <summary>
-    /// 制限案内表示のパラメータとライセンス情報のタグ(005_OWLLicenseChecker)。
+    /// 制限案内表示のパラメータとライセンス情報のタグ(OWLLicenseChecker)。
     /// ApplicationData は一時フォルダに向ける (Mono は XDG_CONFIG_HOME から求める)。
     /// </summary>
     public class LicenseCheckerTests : IDisposable

@@ -60,7 +60,7 @@ namespace OWLTests
     }
 
     /// <summary>
-    /// WalkerとManagerの間のnet.tcp通信(006_OwlMessaging)。各サービスは一度だけ開く。
+    /// WalkerとManagerの間のnet.tcp通信(OwlMessaging)。各サービスは一度だけ開く。
     /// </summary>
     public class MessagingTests
     {

@@ -13,7 +13,7 @@ namespace OWLTests
     }
 
     /// <summary>
-    /// XMLの保存と読込(008_OWLSerialization)
+    /// XMLの保存と読込(OWLSerialization)
     /// </summary>
     public class SerializationTests : IDisposable
     {
