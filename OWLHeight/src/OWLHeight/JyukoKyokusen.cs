@@ -84,7 +84,6 @@ namespace OWLHeight
             }
 
             this.JyushuNameList = new List<string>();
-            int loopCount = jissokuData.JyushuNameList.Count;
             foreach (string jyushu in jissokuData.JyushuNameList)
             {
                 this.JyushuNameList.Add(jyushu);
@@ -129,45 +128,44 @@ namespace OWLHeight
         {
             float a = this.CurveA;
             float b = this.CurveB;
-            float kyoukoKei = this.kyoukoHeight;
+            float kyouko = this.kyoukoHeight;
 
-            float x = KyoukoChokei * 0.01f;
+            float x = KyoukoChokei * ChokeiScale;
             float t = x / (a + b * x);
-            float kyouko = kyoukoKei + t * t;
-            return kyouko;
+            float jyuko = kyouko + t * t;
+            return jyuko;
         }
 
         private bool DecideNaslundKyokusen(List<JissokuDataItem> dataList)
         {
-            float ctSum = 0.0f;
-            float ctPowSum = 0;
-            float ctSqrtSum = 0f;
-            float ctSqrt = 0f;
-            int loopCount = 0;
+            float sumX = 0.0f;
+            float sumXX = 0;
+            float sumXY = 0f;
+            float sumY = 0f;
+            int count = 0;
             foreach (var item in dataList)
             {
-                var kyoukoChokei = item.KyoukoChokei * 0.01f;
+                var kyoukoChokei = item.KyoukoChokei * ChokeiScale;
                 var jyuko = item.Jyuko;
-                var kyoukoKei = this.kyoukoHeight;
-                if (kyoukoChokei <= 0.0 || jyuko <= 0.0 || jyuko <= kyoukoKei)
+                var kyouko = this.kyoukoHeight;
+                if (kyoukoChokei <= 0.0 || jyuko <= 0.0 || jyuko <= kyouko)
                 {
                     continue;
                 }
 
-                var jyukoT = jyuko - kyoukoKei;
+                var jyukoT = jyuko - kyouko;
                 var jyukoSqrt = (float)Math.Sqrt(jyukoT);
-                var ct = kyoukoChokei;
-                var ctPow = kyoukoChokei / jyukoSqrt;
-                ctSum += ct;
-                ctPowSum += ct * ct;
-                ctSqrtSum += ct * ctPow;
-                ctSqrt += ctPow;
-                loopCount++;
+                var y = kyoukoChokei / jyukoSqrt;
+                sumX += kyoukoChokei;
+                sumXX += kyoukoChokei * kyoukoChokei;
+                sumXY += kyoukoChokei * y;
+                sumY += y;
+                count++;
             }
 
-            var isDecided = MatrixTransforms.cz(ctSum, ctPowSum, ctSqrtSum, ctSqrt, loopCount, out var aa, out var bb);
-            this.CurveA = bb;
-            this.CurveB = aa;
+            var isDecided = MatrixTransforms.FitLeastSquaresLine(sumX, sumXX, sumXY, sumY, count, out var slope, out var intercept);
+            this.CurveA = intercept;
+            this.CurveB = slope;
             return isDecided;
         }
 

@@ -337,7 +337,7 @@ namespace Utilities
         /// <param name="slope">傾き</param>
         /// <param name="intercept">切片</param>
         /// <returns>直線が求まったか(データが2点未満、または行列が特異なときはfalse)</returns>
-        internal static bool cz(float sumX, float sumXX, float sumXY, float sumY, int count, out float slope, out float intercept)
+        internal static bool FitLeastSquaresLine(float sumX, float sumXX, float sumXY, float sumY, int count, out float slope, out float intercept)
         {
             slope = 0f;
             intercept = 0f;
