@@ -36,23 +36,23 @@ namespace OWLHeight
         /// <summary>
         /// mmからmへの変換用
         /// </summary>
-        private const float c_ToMMeter = 0.001f;
+        private const float c_MilliMeterToMeter = 0.001f;
         /// <summary>
         /// mからmmへの変換用
         /// </summary>
-        private const float c_ToMilliMeter = 1000f;
+        private const float c_MeterToMilliMeter = 1000f;
         /// <summary>
         /// mmからcmへの変換用
         /// </summary>
-        private const float c_ToMMetre = 0.1f;
+        private const float c_MilliMeterToCentiMeter = 0.1f;
         /// <summary>
         /// cmからmmへの変換用
         /// </summary>
-        private const float c_ToMetre = 10f;
+        private const float c_CentiMeterToMilliMeter = 10f;
         /// <summary>
         /// cmからmへの変換用
         /// </summary>
-        private const float c_ToCentiMeter = 0.01f;
+        private const float c_CentiMeterToMeter = 0.01f;
 
         //---------------------------------------------------------------------
         // パブリックメソッド
@@ -127,8 +127,7 @@ namespace OWLHeight
                 jyukoKyokusenList = null;
             }
 
-            var result = hosori;
-            var hosoriItems = result.HosoriItems;
+            var hosoriItems = hosori.HosoriItems;
             {
                 int hosoriItemCount = hosoriItems.Count;
 
@@ -142,20 +141,20 @@ namespace OWLHeight
 
                     // 樹種名称が空欄の時は、樹梢補正できない。
                     if (treeAdditionalInfo == null) { continue; }
-                    var jyushuName_ = treeAdditionalInfo.JyushuName;
-                    if (jyushuName_ == String.Empty) { continue; }
+                    var jyushuName = treeAdditionalInfo.JyushuName;
+                    if (jyushuName == String.Empty) { continue; }
 
                     // 調査地外の木は、調査地内だけを補正するときは何もしない。
-                    uint flag_ = treeAdditionalInfo.StatusFlag;
-                    bool isInChosachi = DeleteFlag.IsInChosachi(flag_);
+                    uint statusFlag = treeAdditionalInfo.StatusFlag;
+                    bool isInChosachi = DeleteFlag.IsInChosachi(statusFlag);
                     if (onlyInChosachi && !isInChosachi) { continue; }
 
-                    bool hatchOrOuterFlag = DeleteFlag.IsOuter(flag_);
-                    if (hatchOrOuterFlag) { continue; }
+                    bool isOuter = DeleteFlag.IsOuter(statusFlag);
+                    if (isOuter) { continue; }
 
                     // 欠損部のものも何もしない。
-                    int statusId_ = treeAdditionalInfo.StatusId;
-                    bool isKessonbu = StatusId.IsKessonbuOrKesonbu(statusId_);
+                    int statusId = treeAdditionalInfo.StatusId;
+                    bool isKessonbu = StatusId.IsKessonbu(statusId);
                     if (isKessonbu) { continue; }
 
                     // 以下に樹梢補正アルゴリズムを記述する
@@ -167,13 +166,13 @@ namespace OWLHeight
                     CalculateJyuko(kyouko, okuiriDai,
                         jyukoKyokusenList, rinbunMitsudo, ref hosoriItem);  // 樹高、枝下高の計算
 
-                    Jyukojou(okuiriDai, ref hosoriItem);
+                    CalculateHoseiTakasaChokeis(okuiriDai, ref hosoriItem);
 
                     hosoriItems[idx] = hosoriItem;
                 } // end of for idx
 
-                result.HosoriItems = hosoriItems;
-                return result;
+                hosori.HosoriItems = hosoriItems;
+                return hosori;
             }
         }
 
@@ -185,7 +184,7 @@ namespace OWLHeight
         {
             var takasaChokeis = hosoriItem.TakasaChokeis;
             float kyoukoChokei = hosoriItem.TreeAdditionalInfo.KyoukoChokei;
-            float kyoukoChokeiMilli = kyoukoChokei * c_ToMetre;
+            float kyoukoChokeiMilli = kyoukoChokei * c_CentiMeterToMilliMeter;
             var ds = JyukoHosei.CalculateParameter.DecideJyukanSiki_BelowEdashita;
             float useHeightMax = ds.UseHeightMax;
             float smallDiameterDifference = ds.SmallDiameterDifference;
@@ -195,14 +194,14 @@ namespace OWLHeight
             float aMin = ds.AMin;
 
             List<TakasaChokei> targets = new List<TakasaChokei>();
-            float bb = kyouko * c_ToMilliMeter;
-            TakasaChokei tc0 = new TakasaChokei(bb, kyoukoChokeiMilli, 0f, 0f, 0f, 0f);
+            float kyoukoMilli = kyouko * c_MeterToMilliMeter;
+            TakasaChokei tc0 = new TakasaChokei(kyoukoMilli, kyoukoChokeiMilli, 0f, 0f, 0f, 0f);
             targets.Add(tc0);
 
             bool isZero = false;
             foreach (var item in takasaChokeis)
             {
-                float takasaMeter = item.Takasa * c_ToMMeter;
+                float takasaMeter = item.Takasa * c_MilliMeterToMeter;
 
                 if (takasaMeter > useHeightMax || takasaMeter < kyouko) { continue; }
 
@@ -226,8 +225,8 @@ namespace OWLHeight
 
             okuiriDai = 0f;
             bool first = true;
-            int hassei = 0;
-            int hasseinai = 0;
+            int overMaxCount = 0;
+            int underMinCount = 0;
             while (true)
             {
                 if (first)
@@ -240,63 +239,63 @@ namespace OWLHeight
                 }
 
                 // データが2点未満ならば、奥入り代は最小値のままで終了
-                int count_a = targets.Count;
-                if (count_a < 2)
+                int count = targets.Count;
+                if (count < 2)
                 {
                     okuiriDai = aMin;
                     return false;
                 }
-                float yoko2 = targets[0].Takasa * c_ToMMeter;
-                float yoko2Chokei = targets[0].Chokei * c_ToMMetre;
-                if (yoko2Chokei <= 0f) continue;
+                float baseTakasaMeter = targets[0].Takasa * c_MilliMeterToMeter;
+                float baseChokeiCentimeter = targets[0].Chokei * c_MilliMeterToCentiMeter;
+                if (baseChokeiCentimeter <= 0f) continue;
 
-                float yokodashita0 = 0f;
-                bool need = false;
-                hassei = 0;
-                hasseinai = 0;
+                float okuiriDaiCandidate = 0f;
+                bool isFound = false;
+                overMaxCount = 0;
+                underMinCount = 0;
 
-                for (int j = count_a - 1; j > 0; j--)
+                for (int j = count - 1; j > 0; j--)
                 {
-                    float yokob1 = targets[j].Takasa * c_ToMMeter;
-                    float yokob2 = targets[j].Chokei * c_ToMMetre;
-                    float yokob = yokob1 - yoko2;
-                    if (yokob > dHeightMax) { continue; }
+                    float takasaMeter = targets[j].Takasa * c_MilliMeterToMeter;
+                    float chokeiCentimeter = targets[j].Chokei * c_MilliMeterToCentiMeter;
+                    float dHeight = takasaMeter - baseTakasaMeter;
+                    if (dHeight > dHeightMax) { continue; }
 
-                    bool isLast = j == (count_a - 1);
-                    if (yokob < dHeightMin && !isLast) { break; }
+                    bool isLast = j == (count - 1);
+                    if (dHeight < dHeightMin && !isLast) { break; }
 
-                    if (yokob2 <= 0f) { continue; }
-                    if (yokob2 > yoko2Chokei) { continue; }
-                    float yokog = yokob2 - yoko2Chokei;
-                    if (Math.Abs(yokog) < smallDiameterDifference) { /*直径差が小さい時は使わない*/continue; }
+                    if (chokeiCentimeter <= 0f) { continue; }
+                    if (chokeiCentimeter > baseChokeiCentimeter) { continue; }
+                    float dChokei = chokeiCentimeter - baseChokeiCentimeter;
+                    if (Math.Abs(dChokei) < smallDiameterDifference) { /*直径差が小さい時は使わない*/continue; }
 
-                    float yokoD = (float)Math.Log(yokob2 / yoko2Chokei);
-                    yokodashita0 = -yokob / yokoD;
-                    if (yokodashita0 >= aMin && yokodashita0 <= aMax)
+                    float logChokeiRatio = (float)Math.Log(chokeiCentimeter / baseChokeiCentimeter);
+                    okuiriDaiCandidate = -dHeight / logChokeiRatio;
+                    if (okuiriDaiCandidate >= aMin && okuiriDaiCandidate <= aMax)
                     {
-                        need = true;
+                        isFound = true;
                         break;
                     }
 
-                    if (yokodashita0 > aMax) { hassei++; }
-                    if (yokodashita0 < aMin) { hasseinai++; }
+                    if (okuiriDaiCandidate > aMax) { overMaxCount++; }
+                    if (okuiriDaiCandidate < aMin) { underMinCount++; }
                 }
 
-                if (need)
+                if (isFound)
                 {
-                    okuiriDai = yokodashita0;
+                    okuiriDai = okuiriDaiCandidate;
                     return true;
                 }
 
-                if (hassei != hasseinai) break;
+                if (overMaxCount != underMinCount) break;
             }
 
-            if (hassei > hasseinai)
+            if (overMaxCount > underMinCount)
             {
                 okuiriDai = aMax;
             }
 
-            if (hassei < hasseinai)
+            if (overMaxCount < underMinCount)
             {
                 okuiriDai = aMin;
             }
@@ -318,14 +317,14 @@ namespace OWLHeight
             float kyoukoChokei = treeAdditionalInfo.KyoukoChokei;
             if (kyoukoChokei <= 0f)
             {
-                kyoukoChokei = Local(kyouko, hosoriItem, okuiriDai);
+                kyoukoChokei = CalculateKyoukoChokei(kyouko, hosoriItem, okuiriDai);
             }
 
             float jyuko;
             if (jyukoKyokusenList != null)
             {
                 var jyukoKyokusen = jyukoKyokusenList.FirstOrDefault(
-                    (jyokusen => jyokusen.ContainsName(jyushuName)));
+                    (kyokusen => kyokusen.ContainsName(jyushuName)));
                 if (jyukoKyokusen != null && !jyukoKyokusen.IsDecided)
                 {
                     jyukoKyokusen = null;
@@ -333,7 +332,7 @@ namespace OWLHeight
 
                 if (jyukoKyokusen == null)
                 {
-                    jyukoKyokusen = jyukoKyokusenList.First(jyokusen => jyokusen.IsDecided); // 決定できた曲線は一つ以上ある
+                    jyukoKyokusen = jyukoKyokusenList.First(kyokusen => kyokusen.IsDecided); // 決定できた曲線は一つ以上ある
                 }
                 jyuko = jyukoKyokusen.GetJyuko(kyoukoChokei);
             }
@@ -342,42 +341,42 @@ namespace OWLHeight
                 jyuko = treeAdditionalInfo.Jyuko;
             }
 
-            float slope = CalcHeightVsDiameter(rinbunMitsudo, kyoukoChokei);
-            float edashitako = jyuko - slope;
-            float dHeight = CalcEdashitakoChokei(okuiriDai, kyouko, kyoukoChokei, edashitako);
+            float jyukanCho = CalcHeightVsDiameter(rinbunMitsudo, kyoukoChokei);
+            float edashitako = jyuko - jyukanCho;
+            float edashitakoChokei = CalcEdashitakoChokei(okuiriDai, kyouko, kyoukoChokei, edashitako);
 
             treeAdditionalInfo.KyoukoChokei = kyoukoChokei;
             treeAdditionalInfo.Jyuko = jyuko;
             treeAdditionalInfo.Edashitako = edashitako;
-            treeAdditionalInfo.EdashitakoChokei = dHeight;
+            treeAdditionalInfo.EdashitakoChokei = edashitakoChokei;
             hosoriItem.TreeAdditionalInfo = treeAdditionalInfo;
         }
 
         //------------------------------------------------------------------
         // 胸高直径を求める。
         //------------------------------------------------------------------
-        private static float Local(float takasa,
+        private static float CalculateKyoukoChokei(float kyouko,
             HosoriItem hosoriItem,
             float okuiriDai)
         {
             var takasaChokeis = hosoriItem.TakasaChokeis;
 
-            float chokoMaterial = 0f;
+            float kyoukoChokei = 0f;
             // 有効な最初のデータから胸高の位置の直径を推定する。
             foreach (var takasaChokei in takasaChokeis)
             {
-                float takasaMeter = takasaChokei.Takasa * c_ToMMeter;
-                float chokeiCetimeter = takasaChokei.Chokei * c_ToMMetre;
+                float takasaMeter = takasaChokei.Takasa * c_MilliMeterToMeter;
+                float chokeiCentimeter = takasaChokei.Chokei * c_MilliMeterToCentiMeter;
                 if (takasaMeter <= 0f) { continue; }
-                if (chokeiCetimeter <= 0) { continue; }
+                if (chokeiCentimeter <= 0) { continue; }
 
-                float tempTakasa = -(takasa - takasaMeter) / okuiriDai;
+                float tempTakasa = -(kyouko - takasaMeter) / okuiriDai;
                 float expTempTakasa = (float)Math.Exp(tempTakasa);
-                chokoMaterial = chokeiCetimeter * expTempTakasa;
+                kyoukoChokei = chokeiCentimeter * expTempTakasa;
                 break;
             }
 
-            return chokoMaterial;
+            return kyoukoChokei;
         }
 
         //------------------------------------------------------------------
@@ -388,10 +387,10 @@ namespace OWLHeight
             // 奥入り代が0のときは0である。
             if (okuiriDai == 0.0f) { return 0; }
 
-            float X22 = -(edashitako - kyouko) / okuiriDai;
-            float exp = (float)Math.Exp(X22);
-            float w = kyoukoChokei * exp;
-            return w;
+            float exponent = -(edashitako - kyouko) / okuiriDai;
+            float exp = (float)Math.Exp(exponent);
+            float edashitakoChokei = kyoukoChokei * exp;
+            return edashitakoChokei;
         }
 
         //------------------------------------------------------------------
@@ -419,71 +418,71 @@ namespace OWLHeight
         //------------------------------------------------------------------
         // 樹梢補正
         //------------------------------------------------------------------
-        private static void Jyukojou(float okuiriDai, ref HosoriItem hosoriItem)
+        private static void CalculateHoseiTakasaChokeis(float okuiriDai, ref HosoriItem hosoriItem)
         {
             var treeAdditionalInfo = hosoriItem.TreeAdditionalInfo;
-            var os = hosoriItem.TakasaChokeis;
-            float dDash = treeAdditionalInfo.Jyuko;
+            var takasaChokeis = hosoriItem.TakasaChokeis;
+            float jyuko = treeAdditionalInfo.Jyuko;
             float edashitakoChokei = treeAdditionalInfo.EdashitakoChokei;
             float edashitako = treeAdditionalInfo.Edashitako;
-            int takasaChokeisCount = os.Count;
+            int takasaChokeisCount = takasaChokeis.Count;
             if (takasaChokeisCount < 1) { return; }
             var p = CalculateParameter.CalculateHoseiTakasaChokeis;
-            float od0 = p.D0;
-            float jou = p.Alpha;
-            float heightWasori = os[0].Z;
-            float dakoTop = os[0].Takasa;
-            float dDiff = heightWasori - dakoTop;
+            float d0 = p.D0;
+            float alpha = p.Alpha;
+            float firstZ = takasaChokeis[0].Z;
+            float firstTakasa = takasaChokeis[0].Takasa;
+            float dDiff = firstZ - firstTakasa;
 
-            List<TakasaChokei> bai = new List<TakasaChokei>();
+            List<TakasaChokei> hoseiTakasaChokeis = new List<TakasaChokei>();
 
             // 樹芯位置の探索を前回の位置から続けるための番号
-            int bukiKaiten = -1;
+            int searchStartIndex = -1;
 
-            float yoko = 0f;
+            float takasa = 0f;
             float step = 0.1f;
             do
             {
-                float yoko1 = (dDash - yoko) / jou;
-                float yoko2 = (float)Math.Exp(yoko1);
-                float yoko3 = 1f / (od0 * yoko2);
-                float yoko4 = (edashitako - yoko) / okuiriDai;
-                float yoko5 = (float)Math.Exp(yoko4);
-                float yoko6 = 1.0f / (edashitakoChokei * yoko5);
-                float yoko7 = 1.0f / (yoko3 + yoko6);
+                float jyushoExponent = (jyuko - takasa) / alpha;
+                float jyushoExp = (float)Math.Exp(jyushoExponent);
+                float jyushoInverse = 1f / (d0 * jyushoExp);
+                float edashitaExponent = (edashitako - takasa) / okuiriDai;
+                float edashitaExp = (float)Math.Exp(edashitaExponent);
+                float edashitaInverse = 1.0f / (edashitakoChokei * edashitaExp);
+                float chokei = 1.0f / (jyushoInverse + edashitaInverse);
 
-                var roomPos = GetTreeCenterPos(yoko, hosoriItem, ref bukiKaiten, out float density);
+                var treeCenterPos = GetTreeCenterPos(takasa, hosoriItem, ref searchStartIndex, out float jissokuChokei);
 
-                float temp1 = yoko * c_ToMilliMeter;
-                float temp2 = yoko7 * c_ToMetre;
+                float takasaMilli = takasa * c_MeterToMilliMeter;
+                float chokeiMilli = chokei * c_CentiMeterToMilliMeter;
 
-                float temp3 = roomPos.X * c_ToMilliMeter;
-                float temp4 = roomPos.Y * c_ToMilliMeter;
+                float xMilli = treeCenterPos.X * c_MeterToMilliMeter;
+                float yMilli = treeCenterPos.Y * c_MeterToMilliMeter;
 
-                float takasaWasori = temp1 + dDiff;
+                float z = takasaMilli + dDiff;
 
-                int yokoInt = (int)Math.Round(temp1, MidpointRounding.AwayFromZero);
-                TakasaChokei ttc = new TakasaChokei(yokoInt, temp2, density, temp3, temp4, takasaWasori);
-                bai.Add(ttc);
+                int takasaMilliRounded = (int)Math.Round(takasaMilli, MidpointRounding.AwayFromZero);
+                TakasaChokei ttc = new TakasaChokei(takasaMilliRounded, chokeiMilli, jissokuChokei, xMilli, yMilli, z);
+                hoseiTakasaChokeis.Add(ttc);
 
-                yoko += step;
-            } while (!(yoko > dDash));
+                takasa += step;
+            } while (!(takasa > jyuko));
 
-            hosoriItem.TakasaChokeis = bai;
+            hosoriItem.TakasaChokeis = hoseiTakasaChokeis;
         }
 
         //------------------------------------------------------------------
         // 樹梢補正で、樹芯位置を求める
         //------------------------------------------------------------------
-        private static Vector2 GetTreeCenterPos(float takasa, HosoriItem hosoriItem, ref int bukiKaiten, out float heikinMitsudo)
+        private static Vector2 GetTreeCenterPos(float takasa, HosoriItem hosoriItem, ref int searchStartIndex, out float jissokuChokei)
         {
             Vector2 ret;
             ret = Vector2.Zero;
-            heikinMitsudo = 0;
+            jissokuChokei = 0;
 
             var p = CalculateParameter.CalculateHoseiTakasaChokeis;
 
-            bool useAbove = p.NotUseAboveEdashita_ForCalculateTreeCenter;
+            bool notUseAbove = p.NotUseAboveEdashita_ForCalculateTreeCenter;
             List<TakasaChokei> newTakasaChokeis = new List<TakasaChokei>();
 
             foreach (var takasaChokei in hosoriItem.TakasaChokeis)
@@ -494,10 +493,10 @@ namespace OWLHeight
                 if (tempX == 0f && tempY == 0f) { continue; }
 
                 // 枝下高以上を使わないフラグが真のときだけ
-                if (useAbove)
+                if (notUseAbove)
                 {
                     float edashitako = hosoriItem.TreeAdditionalInfo.Edashitako;
-                    float takasaMeter = takasaChokei.Takasa * c_ToMMeter;
+                    float takasaMeter = takasaChokei.Takasa * c_MilliMeterToMeter;
                     if (takasaMeter >= edashitako)
                     {
                         continue;
@@ -514,31 +513,31 @@ namespace OWLHeight
             }
             if (count == 1)
             {
-                ret.X = newTakasaChokeis[0].X * c_ToMMeter;
-                ret.Y = newTakasaChokeis[0].Y * c_ToMMeter;
+                ret.X = newTakasaChokeis[0].X * c_MilliMeterToMeter;
+                ret.Y = newTakasaChokeis[0].Y * c_MilliMeterToMeter;
                 return ret;
             }
 
             var a = newTakasaChokeis[0];
             var b = newTakasaChokeis[count - 1];
-            float aTakasaMeter = a.Takasa * c_ToMMeter;
-            float bTakasaMeter = b.Takasa * c_ToMMeter;
+            float aTakasaMeter = a.Takasa * c_MilliMeterToMeter;
+            float bTakasaMeter = b.Takasa * c_MilliMeterToMeter;
 
             if (takasa < aTakasaMeter)
             {
-                ret = FirstHoron(takasa, newTakasaChokeis);
+                ret = GetTreeCenterPosBelowOriginalData(takasa, newTakasaChokeis);
                 return ret;
             }
 
             if (takasa >= aTakasaMeter && takasa <= bTakasaMeter)
             {
-                ret = FirstChukan(takasa, newTakasaChokeis, ref bukiKaiten, out heikinMitsudo);
+                ret = GetTreeCenterPosInOriginalData(takasa, newTakasaChokeis, ref searchStartIndex, out jissokuChokei);
                 return ret;
             }
 
             if (takasa > bTakasaMeter)
             {
-                ret = FirstKohan(takasa, newTakasaChokeis);
+                ret = GetTreeCenterPosAboveOriginalData(takasa, newTakasaChokeis);
                 return ret;
             }
 
@@ -548,24 +547,24 @@ namespace OWLHeight
         //------------------------------------------------------------------
         // 元データより下側
         //------------------------------------------------------------------
-        private static Vector2 FirstHoron(float takasa, List<TakasaChokei> takasaChokeis)
+        private static Vector2 GetTreeCenterPosBelowOriginalData(float takasa, List<TakasaChokei> takasaChokeis)
         {
-            var z = CalculateParameter.CalculateHoseiTakasaChokeis;
+            var p = CalculateParameter.CalculateHoseiTakasaChokeis;
 
             // 傾きを求めるのに使うデータの高さの範囲
-            float DHeightMax_ForSlopeBelowOriginalData = z.DHeightMax_ForSlopeBelowOriginalData;
+            float DHeightMax_ForSlopeBelowOriginalData = p.DHeightMax_ForSlopeBelowOriginalData;
 
             Vector2 vec;
             vec = Vector2.Zero;
             var firstTakasaChokei = takasaChokeis[0];
-            vec.X = firstTakasaChokei.X * c_ToMMeter;
-            vec.Y = firstTakasaChokei.Y * c_ToMMeter;
+            vec.X = firstTakasaChokei.X * c_MilliMeterToMeter;
+            vec.Y = firstTakasaChokei.Y * c_MilliMeterToMeter;
 
             List<TakasaChokei> resultTakasaChokeis = new List<TakasaChokei>();
-            float aTakasaMeter = firstTakasaChokei.Takasa * c_ToMMeter;
+            float aTakasaMeter = firstTakasaChokei.Takasa * c_MilliMeterToMeter;
             foreach (var item in takasaChokeis)
             {
-                float takasaMeter = item.Takasa * c_ToMMeter;
+                float takasaMeter = item.Takasa * c_MilliMeterToMeter;
                 float dTakasa = takasaMeter - aTakasaMeter;
                 if (dTakasa > DHeightMax_ForSlopeBelowOriginalData)
                 {
@@ -583,13 +582,13 @@ namespace OWLHeight
             }
 
             var lastTakasaChokei = resultTakasaChokeis[count - 1];
-            var lastTakasaMeter = lastTakasaChokei.Takasa * c_ToMMeter;
+            var lastTakasaMeter = lastTakasaChokei.Takasa * c_MilliMeterToMeter;
 
             float DHeight = aTakasaMeter - lastTakasaMeter;
 
             Vector2 lastXY = Vector2.Zero;
-            lastXY.X = lastTakasaChokei.X * c_ToMMeter;
-            lastXY.Y = lastTakasaChokei.Y * c_ToMMeter;
+            lastXY.X = lastTakasaChokei.X * c_MilliMeterToMeter;
+            lastXY.Y = lastTakasaChokei.Y * c_MilliMeterToMeter;
 
             // calc = vec + (vec - lastXY) / DHeight * (takasa - aTakasaMeter);
             Vector2 vec_01 = vec - lastXY;
@@ -605,7 +604,7 @@ namespace OWLHeight
         //------------------------------------------------------------------
         // 元データの範囲内
         //------------------------------------------------------------------
-        private static Vector2 FirstChukan(
+        private static Vector2 GetTreeCenterPosInOriginalData(
             float takasa, List<TakasaChokei> takasaChokeis,
             ref int startIndex, out float jissokuChokei)
         {
@@ -622,18 +621,18 @@ namespace OWLHeight
                 var first = takasaChokeis[i];
                 var next = takasaChokeis[i + 1];
 
-                float firstTakasa = first.Takasa * c_ToMMeter;
-                float nextTakasa = next.Takasa * c_ToMMeter;
+                float firstTakasa = first.Takasa * c_MilliMeterToMeter;
+                float nextTakasa = next.Takasa * c_MilliMeterToMeter;
 
                 Vector2 firstXY;
                 firstXY = Vector2.Zero;
                 Vector2 nextXY;
                 nextXY = Vector2.Zero;
 
-                firstXY.X = first.X * c_ToMMeter;
-                nextXY.X = next.X * c_ToMMeter;
-                firstXY.Y = first.Y * c_ToMMeter;
-                nextXY.Y = next.Y * c_ToMMeter;
+                firstXY.X = first.X * c_MilliMeterToMeter;
+                nextXY.X = next.X * c_MilliMeterToMeter;
+                firstXY.Y = first.Y * c_MilliMeterToMeter;
+                nextXY.Y = next.Y * c_MilliMeterToMeter;
 
                 if (takasa >= firstTakasa && takasa <= nextTakasa) // 間に入るのはここ1箇所で，ここを見つけると抜ける。
                 {
@@ -666,26 +665,26 @@ namespace OWLHeight
         //------------------------------------------------------------------
         // 元データより上側
         //------------------------------------------------------------------
-        private static Vector2 FirstKohan(float takasa, List<TakasaChokei> takasaChokeis)
+        private static Vector2 GetTreeCenterPosAboveOriginalData(float takasa, List<TakasaChokei> takasaChokeis)
         {
-            var z = CalculateParameter.CalculateHoseiTakasaChokeis;
+            var p = CalculateParameter.CalculateHoseiTakasaChokeis;
 
             // 上端2点の勾配を使う
-            if (z.UseTop2PointsSlope_ForSlopeAboveOriginalData)
+            if (p.UseTop2PointsSlope_ForSlopeAboveOriginalData)
             {
-                return FirstFst(takasa, takasaChokeis);
+                return GetTreeCenterPosByTop2PointsSlope(takasa, takasaChokeis);
             }
 
             // 傾きを求めるのに使うデータの高さの範囲
-            float DHeightOfTopRegion_ForSlopeAboveOriginalData = z.DHeightOfTopRegion_ForSlopeAboveOriginalData;
+            float DHeightOfTopRegion_ForSlopeAboveOriginalData = p.DHeightOfTopRegion_ForSlopeAboveOriginalData;
 
             int topIndex = takasaChokeis.Count - 1;
             var topTakasaChokei = takasaChokeis[topIndex];
-            float bTakasaMeter = topTakasaChokei.Takasa * c_ToMMeter;
+            float bTakasaMeter = topTakasaChokei.Takasa * c_MilliMeterToMeter;
 
             // 上端から範囲内にある、いちばん低いデータを探す
             int lowestIndex = topIndex;
-            while (lowestIndex > 0 && bTakasaMeter - takasaChokeis[lowestIndex - 1].Takasa * c_ToMMeter <= DHeightOfTopRegion_ForSlopeAboveOriginalData)
+            while (lowestIndex > 0 && bTakasaMeter - takasaChokeis[lowestIndex - 1].Takasa * c_MilliMeterToMeter <= DHeightOfTopRegion_ForSlopeAboveOriginalData)
             {
                 --lowestIndex;
             }
@@ -693,49 +692,49 @@ namespace OWLHeight
             // 範囲内のデータが2点未満
             if (lowestIndex == topIndex)
             {
-                return new Vector2(topTakasaChokei.X * c_ToMMeter, topTakasaChokei.Y * c_ToMMeter);
+                return new Vector2(topTakasaChokei.X * c_MilliMeterToMeter, topTakasaChokei.Y * c_MilliMeterToMeter);
             }
 
             // いちばん低いデータと上端の2点の勾配で求める
-            return FirstFst(takasa, new List<TakasaChokei> { takasaChokeis[lowestIndex], topTakasaChokei });
+            return GetTreeCenterPosByTop2PointsSlope(takasa, new List<TakasaChokei> { takasaChokeis[lowestIndex], topTakasaChokei });
         }
 
         //------------------------------------------------------------------
         // 元データより上側（末尾2点の勾配で求める）
         //------------------------------------------------------------------
-        private static Vector2 FirstFst(float takasa, List<TakasaChokei> takasaChokeis)
+        private static Vector2 GetTreeCenterPosByTop2PointsSlope(float takasa, List<TakasaChokei> takasaChokeis)
         {
             // 末尾の2個のデータを対象にする
-            int nkb = 2;
-            TakasaChokei[] firstItems = new TakasaChokei[nkb];
+            int lastCount = 2;
+            TakasaChokei[] lastItems = new TakasaChokei[lastCount];
 
-            int count1 = takasaChokeis.Count;
-            int count2 = count1 - nkb;
-            int aff = 0;
-            for (int i = count2; i < count1; ++i)
+            int takasaChokeiCount = takasaChokeis.Count;
+            int startIndex = takasaChokeiCount - lastCount;
+            int index = 0;
+            for (int i = startIndex; i < takasaChokeiCount; ++i)
             {
-                firstItems[aff] = takasaChokeis[i];
-                ++aff;
+                lastItems[index] = takasaChokeis[i];
+                ++index;
             }
 
-            Vector2[] xyMeterArray = new Vector2[nkb];
-            float[] takasasMeter = new float[nkb];
-            for (int i = 0; i < nkb; ++i)
+            Vector2[] xyMeterArray = new Vector2[lastCount];
+            float[] takasasMeter = new float[lastCount];
+            for (int i = 0; i < lastCount; ++i)
             {
-                TakasaChokei item = firstItems[i];
-                xyMeterArray[i].X = item.X * c_ToMMeter;
-                xyMeterArray[i].Y = item.Y * c_ToMMeter;
-                takasasMeter[i] = item.Takasa * c_ToMMeter;
+                TakasaChokei item = lastItems[i];
+                xyMeterArray[i].X = item.X * c_MilliMeterToMeter;
+                xyMeterArray[i].Y = item.Y * c_MilliMeterToMeter;
+                takasasMeter[i] = item.Takasa * c_MilliMeterToMeter;
             }
 
             Vector2 dXY = xyMeterArray[1] - xyMeterArray[0];
             float dTakasa = takasasMeter[1] - takasasMeter[0];
             Vector2 div = dXY / dTakasa;
 
-            int count = nkb - 1;
-            float temp = takasa - takasasMeter[count];
+            int lastIndex = lastCount - 1;
+            float temp = takasa - takasasMeter[lastIndex];
             Vector2 mul = div * temp;
-            Vector2 result = xyMeterArray[count] + mul;
+            Vector2 result = xyMeterArray[lastIndex] + mul;
             return result;
         }
 
@@ -743,16 +742,16 @@ namespace OWLHeight
         //【 高さの順に並べ替える 】
         //------------------------------------------------------------------
         private static void SortTakasaChokeis(
-            ref List<TakasaChokei> firstTakasaChokeis)
+            ref List<TakasaChokei> takasaChokeis)
         {
             Comparison<TakasaChokei> takasaChokeiComparer = (takasaChokeiA, takasaChokeiB) =>
            {
-               float takasaMeterA = takasaChokeiA.Takasa;
-               float takasaMeterB = takasaChokeiB.Takasa;
-               int diff = (int)takasaMeterA - (int)takasaMeterB;
+               float takasaA = takasaChokeiA.Takasa;
+               float takasaB = takasaChokeiB.Takasa;
+               int diff = (int)takasaA - (int)takasaB;
                return diff;
            };
-            firstTakasaChokeis.Sort(takasaChokeiComparer);
+            takasaChokeis.Sort(takasaChokeiComparer);
         }
 
 
