@@ -43,15 +43,15 @@ namespace ContourGeometry
             RightVertex = lineSegmentVertices[1];
 
             // 想定される入力時の頂点の並び順と違っていた場合、左右を入れ替える
-            Vector3 rightVertexToLeftVertex = RightVertex - LeftVertex; // 左の頂点から右の頂点へのベクトル
-            if (rightVertexToLeftVertex.X < 0)
+            Vector3 leftVertexToRightVertex = RightVertex - LeftVertex; // 左の頂点から右の頂点へのベクトル
+            if (leftVertexToRightVertex.X < 0)
             {
-                Vector3 swamp = LeftVertex;
+                Vector3 swap = LeftVertex;
                 LeftVertex = RightVertex;
-                RightVertex = swamp;
+                RightVertex = swap;
             }
 
-            if (Math.Abs(rightVertexToLeftVertex.X) < 1e-6) // x方向の長さがほぼ0の場合
+            if (Math.Abs(leftVertexToRightVertex.X) < 1e-6) // x方向の長さがほぼ0の場合
             {
                 IsVertical = true;
             }

@@ -255,8 +255,8 @@ namespace OWLGroundMaster
         /// <returns>指定したインデックスの折れ線を指している折れ線情報</returns>
         private List<VertexInfo[]> GetConnectedPolyLineElement(List<VertexInfo[]> connectedPolyLines, int searchPolyLineIndex)
         {
-            Predicate<VertexInfo[]> macheMethod = (vertexInfos) => (vertexInfos[0].Index == searchPolyLineIndex);
-            List<VertexInfo[]> searchedPolyLines = connectedPolyLines.FindAll(macheMethod);
+            Predicate<VertexInfo[]> matchMethod = (vertexInfos) => (vertexInfos[0].Index == searchPolyLineIndex);
+            List<VertexInfo[]> searchedPolyLines = connectedPolyLines.FindAll(matchMethod);
 
             return searchedPolyLines;
         }
@@ -273,9 +273,9 @@ namespace OWLGroundMaster
             const int connectionUnitNumberPerConnection = polyLineNumberPerConnectionUnit; // つなぎ目が一つあたりに必要なつなぎ目のセットの数
 
             // 折れ線情報を作る
-            VertexInfo.VertexState polyLineEndPointSameEndPointFlag = VertexInfo.VertexState.Unassigned; // 折れ線の始点のフラグ
-            VertexInfo.VertexState polyLineThreePointSameEndPointFlag = VertexInfo.VertexState.First; // 折れ線の終点のフラグ
-            VertexInfo.VertexState polyLineIsolatedEndPointFlag = VertexInfo.VertexState.Second; // つなぎ終えた端点のフラグ
+            VertexInfo.VertexState polyLineStartPointFlag = VertexInfo.VertexState.Unassigned; // 折れ線の始点のフラグ
+            VertexInfo.VertexState polyLineLastPointFlag = VertexInfo.VertexState.First; // 折れ線の終点のフラグ
+            VertexInfo.VertexState connectedEndPointFlag = VertexInfo.VertexState.Second; // つなぎ終えた端点のフラグ
             List<VertexInfo[]> polyLineElements = new List<VertexInfo[]>();
             int polyLineNumber = polyLines.Count;
 
@@ -285,7 +285,7 @@ namespace OWLGroundMaster
 
                 for (int j = 0; j < polyLineNumberPerConnectionUnit; j++)
                 {
-                    VertexInfo.VertexState polyLineEndPointFlag = (j == 0) ? polyLineEndPointSameEndPointFlag : polyLineThreePointSameEndPointFlag; // 0 : 始点、1 : 終点
+                    VertexInfo.VertexState polyLineEndPointFlag = (j == 0) ? polyLineStartPointFlag : polyLineLastPointFlag; // 0 : 始点、1 : 終点
 
                     vertexInfos[j] = new VertexInfo(); // 折れ線情報の初期化
                     vertexInfos[j].SetIndex(i);
@@ -311,13 +311,13 @@ namespace OWLGroundMaster
                     {
                         for (int l = 0; l < polyLineNumberPerConnectionUnit; l++) // 折れ線2
                         {
-                            int x0 = (k == 0) ? 0 : polyLine1.Count - 1;
-                            int z0 = (l == 0) ? 0 : polyLine2.Count - 1;
+                            int vertexIndex1 = (k == 0) ? 0 : polyLine1.Count - 1;
+                            int vertexIndex2 = (l == 0) ? 0 : polyLine2.Count - 1;
 
-                            Vector3 x = polyLine1[x0];
-                            Vector3 z = polyLine2[z0];
+                            Vector3 vertex1 = polyLine1[vertexIndex1];
+                            Vector3 vertex2 = polyLine2[vertexIndex2];
 
-                            bool isInclusion = IsNearlyMatch(x, z); // 折れ線の端点を包含しているかどうか
+                            bool isInclusion = IsNearlyMatch(vertex1, vertex2); // 折れ線の端点を包含しているかどうか
                             if (isInclusion == false) // 折れ線の端点を包含しているかどうかが偽の時
                             {
                                 continue;
@@ -331,7 +331,7 @@ namespace OWLGroundMaster
                                 int polyLineNumberIndex = (m == 0) ? i : j; // 折れ線番号
                                 int endPointIndex = (m == 0) ? k : l; // 折れ線の端点のインデックス
 
-                                VertexInfo.VertexState endPointFlag = (endPointIndex == 1) ? polyLineThreePointSameEndPointFlag : polyLineEndPointSameEndPointFlag; // 折れ線の端点のフラグ
+                                VertexInfo.VertexState endPointFlag = (endPointIndex == 1) ? polyLineLastPointFlag : polyLineStartPointFlag; // 折れ線の端点のフラグ
 
                                 connectionUnitElement[m] = new VertexInfo(); // つなぎ目の基本要素
                                 connectionUnitElement[m].SetIndex(polyLineNumberIndex);
@@ -348,11 +348,11 @@ namespace OWLGroundMaster
 
 
             // つなぎ目を作る
-            List<int> removeOutOfRangeIndexList = new List<int>(); // 折れ線管理用の配列から取り除く折れ線のインデックスを管理する動的配列
+            List<int> removePolyLineIndexList = new List<int>(); // 折れ線管理用の配列から取り除く折れ線のインデックスを管理する動的配列
 
             foreach (VertexInfo[] connectionUnitElement in connectionUnits)
             {
-                bool notNeccessaryFlag = true;
+                bool necessaryFlag = true;
 
                 VertexInfo[] newConnectionUnitElements = new VertexInfo[connectionUnitNumberPerConnection]; // つなぎ目の基本要素が指す折れ線情報
                 VertexInfo.VertexState[] normalizedEndPointFlags = new VertexInfo.VertexState[connectionUnitNumberPerConnection];
@@ -360,47 +360,47 @@ namespace OWLGroundMaster
                 {
                     int polyLineNumberIndex = connectionUnitElement[i].Index;
                     VertexInfo.VertexState endPointFlag = connectionUnitElement[i].State;
-                    int polyLineEndPointFlagIndex = (endPointFlag == polyLineThreePointSameEndPointFlag) ? 1 : 0;
+                    int polyLineEndPointFlagIndex = (endPointFlag == polyLineLastPointFlag) ? 1 : 0;
 
                     newConnectionUnitElements[i] = polyLineElements[polyLineNumberIndex][polyLineEndPointFlagIndex]; // 折れ線情報の実体に置き換える
                     normalizedEndPointFlags[i] = newConnectionUnitElements[i].State;
 
-                    if (normalizedEndPointFlags[i] != polyLineEndPointSameEndPointFlag && normalizedEndPointFlags[i] != polyLineThreePointSameEndPointFlag) // つなぎ終えた端点を含む場合
+                    if (normalizedEndPointFlags[i] != polyLineStartPointFlag && normalizedEndPointFlags[i] != polyLineLastPointFlag) // つなぎ終えた端点を含む場合
                     {
-                        notNeccessaryFlag = false;
+                        necessaryFlag = false;
                     }
                 }
 
                 // 同じ折れ線の同じ端点どうしならば、つながない
-                bool closedCurveConnectionFlag = true;
-                closedCurveConnectionFlag &= notNeccessaryFlag;
+                bool sameEndPointFlag = true;
+                sameEndPointFlag &= necessaryFlag;
 
-                closedCurveConnectionFlag &= newConnectionUnitElements[0].EqualsVertex(newConnectionUnitElements[1]);
+                sameEndPointFlag &= newConnectionUnitElements[0].EqualsVertex(newConnectionUnitElements[1]);
 
-                if (closedCurveConnectionFlag)
+                if (sameEndPointFlag)
                 {
-                    notNeccessaryFlag = false;
+                    necessaryFlag = false;
                 }
 
                 // 同じ折れ線の始点と終点の場合
-                bool oneLineSelfLineCurveConnectionFlag = true;
-                oneLineSelfLineCurveConnectionFlag &= notNeccessaryFlag;
+                bool closedCurveFlag = true;
+                closedCurveFlag &= necessaryFlag;
 
-                oneLineSelfLineCurveConnectionFlag &= (newConnectionUnitElements[0].Index == newConnectionUnitElements[1].Index);
+                closedCurveFlag &= (newConnectionUnitElements[0].Index == newConnectionUnitElements[1].Index);
 
-                if (oneLineSelfLineCurveConnectionFlag) // 折れ線が閉曲線になる場合
+                if (closedCurveFlag) // 折れ線が閉曲線になる場合
                 {
                     for (int i = 0; i < connectionUnitNumberPerConnection; i++)
                     {
-                        newConnectionUnitElements[i].SetState(polyLineIsolatedEndPointFlag);
+                        newConnectionUnitElements[i].SetState(connectedEndPointFlag);
                     }
 
-                    notNeccessaryFlag = false;
+                    necessaryFlag = false;
                 }
 
 
                 // つなぎ目の作成
-                if (notNeccessaryFlag) // 配列が必要ならば
+                if (necessaryFlag) // 配列が必要ならば
                 {
                     List<Vector3>[] normalizedPolyLines = new List<Vector3>[connectionUnitNumberPerConnection]; // 折れ線
                     for (int i = 0; i < connectionUnitNumberPerConnection; i++)
@@ -409,24 +409,24 @@ namespace OWLGroundMaster
                         normalizedPolyLines[i] = polyLines[polyLineNumberIndex];
                     }
 
-                    bool isPolyLinePeakPointSame = normalizedEndPointFlags[0] == normalizedEndPointFlags[1];
-                    if (isPolyLinePeakPointSame) // 二つの端点が両方とも始点または両方とも終点の場合
+                    bool isSameEndPointState = normalizedEndPointFlags[0] == normalizedEndPointFlags[1];
+                    if (isSameEndPointState) // 二つの端点が両方とも始点または両方とも終点の場合
                     {
 
                         // 向きを揃えるため片方の折れ線を反転し、その折れ線の端点のフラグ(始点と終点)を入れ替える
                         int normalizedPolyLineDirectionIndex = 1;
                         normalizedPolyLines[normalizedPolyLineDirectionIndex].Reverse();
-                        int reversalPolyLineindex = newConnectionUnitElements[normalizedPolyLineDirectionIndex].Index;
-                        List<VertexInfo[]> connectedPolyLines = GetConnectedPolyLineElement(polyLineElements, reversalPolyLineindex);
+                        int reversalPolyLineIndex = newConnectionUnitElements[normalizedPolyLineDirectionIndex].Index;
+                        List<VertexInfo[]> connectedPolyLines = GetConnectedPolyLineElement(polyLineElements, reversalPolyLineIndex);
                         int connectedPolyLineCount = connectedPolyLines.Count;
                         for (int i = 0; i < connectedPolyLineCount; i++)
                         {
                             for (int j = 0; j < polyLineNumberPerConnectionUnit; j++)
                             {
                                 VertexInfo.VertexState endPointFlag = connectedPolyLines[i][j].State;
-                                if (endPointFlag == polyLineEndPointSameEndPointFlag || endPointFlag == polyLineThreePointSameEndPointFlag) // 始点または終点の場合
+                                if (endPointFlag == polyLineStartPointFlag || endPointFlag == polyLineLastPointFlag) // 始点または終点の場合
                                 {
-                                    VertexInfo.VertexState derivedFlag = (endPointFlag == polyLineEndPointSameEndPointFlag) ? polyLineThreePointSameEndPointFlag : polyLineEndPointSameEndPointFlag;
+                                    VertexInfo.VertexState derivedFlag = (endPointFlag == polyLineStartPointFlag) ? polyLineLastPointFlag : polyLineStartPointFlag;
                                     connectedPolyLines[i][j].SetState(derivedFlag);
                                 }
                             }
@@ -434,38 +434,38 @@ namespace OWLGroundMaster
                     }
 
                     // 二つの折れ線を結合させる
-                    int polyLineIncludingInformationIndex, polyLineIncludingInformationCoCurrentPolyLineIndex;
-                    if (normalizedEndPointFlags[0] == polyLineThreePointSameEndPointFlag)
+                    int keptPolyLineIndex, removedPolyLineIndex;
+                    if (normalizedEndPointFlags[0] == polyLineLastPointFlag)
                     {
-                        polyLineIncludingInformationIndex = 0;
-                        polyLineIncludingInformationCoCurrentPolyLineIndex = 1;
+                        keptPolyLineIndex = 0;
+                        removedPolyLineIndex = 1;
                     }
 
                     else
                     {
-                        polyLineIncludingInformationIndex = 1;
-                        polyLineIncludingInformationCoCurrentPolyLineIndex = 0;
+                        keptPolyLineIndex = 1;
+                        removedPolyLineIndex = 0;
                     }
 
-                    normalizedPolyLines[polyLineIncludingInformationCoCurrentPolyLineIndex].RemoveAt(0);
-                    normalizedPolyLines[polyLineIncludingInformationIndex].AddRange(normalizedPolyLines[polyLineIncludingInformationCoCurrentPolyLineIndex]);
+                    normalizedPolyLines[removedPolyLineIndex].RemoveAt(0);
+                    normalizedPolyLines[keptPolyLineIndex].AddRange(normalizedPolyLines[removedPolyLineIndex]);
 
                     // 使用しなくなる方の折れ線情報
-                    int removeLineNumber = newConnectionUnitElements[polyLineIncludingInformationCoCurrentPolyLineIndex].Index;
-                    removeOutOfRangeIndexList.Add(removeLineNumber);
+                    int removeLineNumber = newConnectionUnitElements[removedPolyLineIndex].Index;
+                    removePolyLineIndexList.Add(removeLineNumber);
                     polyLines[removeLineNumber] = null; // 折れ線を折れ線管理用の配列から取り除く折れ線の領域にNullを代入し、なくなったことにする(インデックスをずらさない)。(これを行わない場合、ここで配列内のインデックスの並び順の情報が変えてしまい、以降も、合っていない並び順で情報を扱おうとしてしまう)
 
                     // つないだ端点をつなぎ終えたフラグにする
                     for (int i = 0; i < connectionUnitNumberPerConnection; i++)
                     {
-                        newConnectionUnitElements[i].SetState(polyLineIsolatedEndPointFlag);
+                        newConnectionUnitElements[i].SetState(connectedEndPointFlag);
                     }
 
 
                     // 取り除いた折れ線の折れ線情報を、残した折れ線を指すように書き換える
 
                     // 書き換え先の折れ線
-                    int notRemovedPolyLineNumber = newConnectionUnitElements[polyLineIncludingInformationIndex].Index;
+                    int notRemovedPolyLineNumber = newConnectionUnitElements[keptPolyLineIndex].Index;
 
                     // 書き換える折れ線情報を検索する
                     List<VertexInfo[]> searchedPolyLines = GetConnectedPolyLineElement(polyLineElements, removeLineNumber);
@@ -484,12 +484,12 @@ namespace OWLGroundMaster
 
 
             // 取り除く折れ線を後ろから削除する
-            removeOutOfRangeIndexList.Sort((lineIndexA, lineIndexB) => (lineIndexB - lineIndexA));
+            removePolyLineIndexList.Sort((lineIndexA, lineIndexB) => (lineIndexB - lineIndexA));
 
-            int removeOutOfRangeIndexListLength = removeOutOfRangeIndexList.Count;
-            for (int i = 0; i < removeOutOfRangeIndexListLength; i++)
+            int removePolyLineIndexListLength = removePolyLineIndexList.Count;
+            for (int i = 0; i < removePolyLineIndexListLength; i++)
             {
-                polyLines.RemoveAt(removeOutOfRangeIndexList[i]);
+                polyLines.RemoveAt(removePolyLineIndexList[i]);
             }
 
 
