@@ -43,9 +43,7 @@ namespace OWLGroundMaster
         /// <returns>読み込まれているかどうか</returns>
         internal bool IsLoaded()
         {
-            GroundVtk groundVtk = GroundVtkData;
-            GroundBitmap groundBitmap = GroundBitmapData;
-            if (groundVtk == null || groundBitmap == null)
+            if (GroundVtkData == null || GroundBitmapData == null)
             {
                 return false;
             }

@@ -43,21 +43,17 @@ namespace OWLGroundMaster
         {
             try
             {
-                var filePath = groundVtkFilePath;
-
-                using (StreamReader sr = new StreamReader(filePath))
+                using (StreamReader sr = new StreamReader(groundVtkFilePath))
                 {
                     // デリミタ
                     char[] delimiterChars = {  ' ' };
 
-                    // デリミタ
-                    char[] delimiterChars2 = { ' ' };
                     // 読み込み用の文字列
                     string text;
 
                     bool isReadValue = false;
                     SectionKind sectionType = SectionKind.None;
-                    int totalPoin = 0;
+                    int totalPoint = 0;
                     while (!sr.EndOfStream)
                     {
                         if (!isReadValue)
@@ -76,7 +72,7 @@ namespace OWLGroundMaster
                             {
                                 case SectionKind.Points2:
                                     {
-                                        totalPoin = int.Parse(words[1].Trim());
+                                        totalPoint = int.Parse(words[1].Trim());
                                         break;
                                     }
                                 case SectionKind.Triangles:
@@ -94,12 +90,12 @@ namespace OWLGroundMaster
                         {
                             case SectionKind.Points2:
                                 {
-                                    Vector3[] positions = new Vector3[totalPoin];
+                                    Vector3[] positions = new Vector3[totalPoint];
 
-                                    for (int i = 0; i < totalPoin; i++)
+                                    for (int i = 0; i < totalPoint; i++)
                                     {
                                         text = sr.ReadLine();
-                                        var words = text.Split(delimiterChars2, System.StringSplitOptions.RemoveEmptyEntries);
+                                        var words = text.Split(delimiterChars, System.StringSplitOptions.RemoveEmptyEntries);
 
                                         float x = float.Parse(words[0]);
                                         float y = float.Parse(words[1]);
@@ -130,16 +126,16 @@ namespace OWLGroundMaster
                                     for (int i = 0; i < NumElement; i++)
                                     {
                                         text = sr.ReadLine();
-                                        var words = text.Split(delimiterChars2, System.StringSplitOptions.RemoveEmptyEntries);
+                                        var words = text.Split(delimiterChars, System.StringSplitOptions.RemoveEmptyEntries);
 
                                         if ((sectionType == SectionKind.Polygons) && (i == 0)) { fillNumInRow = int.Parse(words[0]); }
 
-                                        int[] temp = new int[fillNumInRow];
+                                        int[] rowIndices = new int[fillNumInRow];
                                         bool isMinusValue = false;
                                         for (int j = 0; j < fillNumInRow; j++)
                                         {
-                                            temp[j] = int.Parse(words[j + 1]);
-                                            if (temp[j] < 0)
+                                            rowIndices[j] = int.Parse(words[j + 1]);
+                                            if (rowIndices[j] < 0)
                                             {
                                                 // 不具合対応 頂点IDにマイナスが含まれるデータ存在する為
                                                 isMinusValue = true;
@@ -154,8 +150,8 @@ namespace OWLGroundMaster
                                                 int index = j + 1;
                                                 if (index >= fillNumInRow) { index = 0; }
 
-                                                indicesBuf.Add(temp[j]);
-                                                indicesBuf.Add(temp[index]);
+                                                indicesBuf.Add(rowIndices[j]);
+                                                indicesBuf.Add(rowIndices[index]);
                                             }
                                         }
                                         else
@@ -231,7 +227,7 @@ namespace OWLGroundMaster
             Vector3 posMin = new Vector3(float.MaxValue);
             Vector3 posMax = new Vector3(float.MinValue);
 
-            for (int i = 0, f0 = Points.Length; i < f0; i++)
+            for (int i = 0, pointCount = Points.Length; i < pointCount; i++)
             {
                 Vector3 p = Points[i];
                 if (p.X < posMin.X) { posMin.X = p.X; }
@@ -272,21 +268,21 @@ namespace OWLGroundMaster
 
             if (MeshShape == eShape.Quad)
             {
-                int f0 = elementIndex / 2;
-                int f1 = elementIndex % 2;
+                int quadIndex = elementIndex / 2;
+                int triangleInQuad = elementIndex % 2;
 
-                if (f1 == 0)
+                if (triangleInQuad == 0)
                 {
-                    rV[0] = Indices[f0 * 8];
-                    rV[1] = Indices[f0 * 8 + 1];
-                    rV[2] = Indices[f0 * 8 + 3];
+                    rV[0] = Indices[quadIndex * 8];
+                    rV[1] = Indices[quadIndex * 8 + 1];
+                    rV[2] = Indices[quadIndex * 8 + 3];
                 }
 
-                if (f1 == 1)
+                if (triangleInQuad == 1)
                 {
-                    rV[0] = Indices[f0 * 8 + 3];
-                    rV[1] = Indices[f0 * 8 + 5];
-                    rV[2] = Indices[f0 * 8];
+                    rV[0] = Indices[quadIndex * 8 + 3];
+                    rV[1] = Indices[quadIndex * 8 + 5];
+                    rV[2] = Indices[quadIndex * 8];
                 }
 
             }
@@ -357,27 +353,27 @@ namespace OWLGroundMaster
             int rV = -1;
 
             //位置の最小最大をもとめる
-            float p0 = float.MaxValue;
-            if (PosMin.X < p0) { p0 = PosMin.X; }
-            if (PosMin.Y < p0) { p0 = PosMin.Y; }
-            if (PosMin.Z < p0) { p0 = PosMin.Z; }
+            float minValue = float.MaxValue;
+            if (PosMin.X < minValue) { minValue = PosMin.X; }
+            if (PosMin.Y < minValue) { minValue = PosMin.Y; }
+            if (PosMin.Z < minValue) { minValue = PosMin.Z; }
 
-            float p1 = float.MinValue;
-            if (PosMax.X > p1) { p1 = PosMax.X; }
-            if (PosMax.Y > p1) { p1 = PosMax.Y; }
-            if (PosMax.Z > p1) { p1 = PosMax.Z; }
+            float maxValue = float.MinValue;
+            if (PosMax.X > maxValue) { maxValue = PosMax.X; }
+            if (PosMax.Y > maxValue) { maxValue = PosMax.Y; }
+            if (PosMax.Z > maxValue) { maxValue = PosMax.Z; }
 
-            float[] fa = { p0, p1 };
+            float[] minMaxValues = { minValue, maxValue };
 
-            for (int i = 0; i < fa.Length; i++)
+            for (int i = 0; i < minMaxValues.Length; i++)
             {
-                fa[i] *= METER_SCALE;
-                int x = (int)System.Math.Abs(fa[i]);
+                minMaxValues[i] *= METER_SCALE;
+                int x = (int)System.Math.Abs(minMaxValues[i]);
                 int digit = (x == 0) ? 1 : (int)System.Math.Log10(x) + 1;
 
                 digit += ((string)StringTable.DecodeSegment360()).Length - 1;
 
-                if (fa[i] < 0) { digit++; }
+                if (minMaxValues[i] < 0) { digit++; }
 
                 if (digit > rV) { rV = digit; }
             }
@@ -388,8 +384,8 @@ namespace OWLGroundMaster
         {
             int rV = 8;
 
-            int l0 = Points.Length;
-            int dLength = (l0 == 0) ? 1 : (int)System.Math.Log10(l0) + 1;
+            int pointCount = Points.Length;
+            int dLength = (pointCount == 0) ? 1 : (int)System.Math.Log10(pointCount) + 1;
             if (dLength > rV) { rV = dLength; }
 
             return rV;

@@ -8,36 +8,33 @@ namespace OWLGroundMaster
         {
             float rV;
 
-            Vector3[] tri2 = new Vector3[3];
-            for (int i = 0; i < tri2.Length; i++) { tri2[i] = tri[i]; }
+            var segment0 = new Vector3[] { tri[0], tri[1] };
+            var segment1 = new Vector3[] { tri[1], tri[2] };
+            var segment2 = new Vector3[] { tri[2], tri[0] };
 
-            var segs = new Vector3[] { tri2[0], tri2[1] };
-            var segs2 = new Vector3[] { tri2[1], tri2[2] };
-            var segs3 = new Vector3[] { tri2[2], tri2[0] };
-
-            bool isSegment0 = IsCollinear(segs, pos);
-            bool isSegment1 = IsCollinear(segs2, pos);
-            bool isSegment2 = IsCollinear(segs3, pos);
+            bool isSegment0 = IsCollinear(segment0, pos);
+            bool isSegment1 = IsCollinear(segment1, pos);
+            bool isSegment2 = IsCollinear(segment2, pos);
 
             if (isSegment0)
             {
-                rV = GetHeightOnEdge(segs, pos);
+                rV = GetHeightOnEdge(segment0, pos);
                 return rV;
             }
 
             if (isSegment1)
             {
-                rV = GetHeightOnEdge(segs2, pos);
+                rV = GetHeightOnEdge(segment1, pos);
                 return rV;
             }
 
             if (isSegment2)
             {
-                rV = GetHeightOnEdge(segs3, pos);
+                rV = GetHeightOnEdge(segment2, pos);
                 return rV;
             }
 
-            rV = GetHeightInTriangle(tri2, pos);
+            rV = GetHeightInTriangle(tri, pos);
             return rV;
         }
         internal static bool IsCollinear(Vector3[] segs, Vector3 pos, out float crossLength2)
@@ -61,45 +58,37 @@ namespace OWLGroundMaster
         {
             float rV;
 
-            Vector3[] segs2 = segs;
-            Vector3 pos2 = pos;
-
-            Vector3 s = segs2[1] - segs2[0];
+            Vector3 s = segs[1] - segs[0];
             if (System.Math.Abs(s.X) < 1e-6)
             {
                 float fx = s.Y / s.Z;
-                rV = segs2[0].Y + fx * (pos2.Z - segs2[0].Z);
+                rV = segs[0].Y + fx * (pos.Z - segs[0].Z);
             }
             else
             {
                 float fx = s.Y / s.X;
-                rV = segs2[0].Y + fx * (pos2.X - segs2[0].X);
+                rV = segs[0].Y + fx * (pos.X - segs[0].X);
             }
 
             return rV;
         }
         internal static float GetHeightInTriangle(Vector3[] tri, Vector3 pos)
         {
-            // 座標、高さ取得用
-            Vector3[] tri2 = tri;
-
-            Vector3 pos2 = pos;
-
             // 三角形の辺ベクトルと点へのベクトルの外積を求める
-            Vector3 E0 = CrossProduct(tri2[2] - tri2[0], pos2 - tri2[0]);
-            Vector3 E1 = CrossProduct(tri2[1] - tri2[0], pos2 - tri2[0]);
-            Vector3 C0 = CrossProduct(tri2[2] - tri2[0], tri2[1] - tri2[0]);
-            Vector3 C1 = CrossProduct(tri2[1] - tri2[0], tri2[2] - tri2[0]);
+            Vector3 E0 = CrossProduct(tri[2] - tri[0], pos - tri[0]);
+            Vector3 E1 = CrossProduct(tri[1] - tri[0], pos - tri[0]);
+            Vector3 C0 = CrossProduct(tri[2] - tri[0], tri[1] - tri[0]);
+            Vector3 C1 = CrossProduct(tri[1] - tri[0], tri[2] - tri[0]);
 
             //　選択した点から二つの三角形の辺ベクトルを固定値の二つの辺ベクトルで割ったもの
             float ratio = E0.Y / C0.Y;
             float ratio2 = E1.Y / C1.Y;
 
             // 固定値の高さから、三角形の辺ベクトルの値と物理値で垂直軸（高さ）で掛け合わせたものを足す
-            Vector3 sa1 = tri2[1] - tri2[0];
-            Vector3 sa2 = tri2[2] - tri2[0];
+            Vector3 sa1 = tri[1] - tri[0];
+            Vector3 sa2 = tri[2] - tri[0];
             float offset = ratio * sa1.Y + ratio2 * sa2.Y;
-            float rV = tri2[0].Y + offset;
+            float rV = tri[0].Y + offset;
 
             return rV;
         }
