@@ -460,7 +460,7 @@ namespace OWLBasicClass
                     {
                         continue;
                     }
-                    if (item.StatusId == 0 || item.StatusId == 2)
+                    if (item.StatusId == Ryuboku.RYUBOKU_STATUS_NORMAL || item.StatusId == Ryuboku.RYUBOKU_STATUS_BYOCHUGAI)
                     {
                         result++;
                     }
@@ -530,8 +530,8 @@ namespace OWLBasicClass
 					if (isKatuyaku)
 					{
 						// 活材
-                        chokeiMin = Math.Min((float)item.GetKatuyakuChokei((Ryuboku.KatuyakuType)this.UseKatuyakuType), chokeiMin);
-						chokeiMax = Math.Max((float)item.GetKatuyakuChokei((Ryuboku.KatuyakuType)this.UseKatuyakuType), chokeiMax);
+                        chokeiMin = Math.Min(item.GetKatuyakuChokei((Ryuboku.KatuyakuType)this.UseKatuyakuType), chokeiMin);
+						chokeiMax = Math.Max(item.GetKatuyakuChokei((Ryuboku.KatuyakuType)this.UseKatuyakuType), chokeiMax);
 					}
 					else
 					{

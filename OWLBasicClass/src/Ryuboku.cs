@@ -1074,7 +1074,7 @@ namespace OWLBasicClass
         {
             float digit_n = (float)System.Math.Pow(10, digit);
             int value_n = (int)(value * digit_n);
-            return ((float)value_n / digit_n);
+            return (value_n / digit_n);
         }
 
         public static float Floor(decimal value, int digit)

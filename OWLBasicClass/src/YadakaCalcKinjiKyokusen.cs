@@ -79,7 +79,7 @@ namespace OWLBasicClass
             paramY1 -= paramH0;
             paramY2 -= paramH0;
 
-            if (paramY1 < 1000.0)
+            if (paramY1 < M_TO_MM)
             {
                 return 0;
             }
