@@ -1,19 +1,15 @@
-#define GetInstance
 using System.Xml.Serialization;
 
 namespace OWLSerialization
 {
     public class OWLSerializeHelper
     {
-        #if GetInstance
         private static OWLSerializeHelper instance { get; set; } = new OWLSerializeHelper();
 
         private OWLSerializeHelper() { }
 
         public static OWLSerializeHelper GetInstance()
         => instance;
-
-        #endif
 
         private string targetKeyCode { get; set; } = string.Empty;
 
